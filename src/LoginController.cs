@@ -1,0 +1,36 @@
+using BELVONIA.Api.ViewModels;
+using BELVONIA.Dal.DataModel;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using System.Web.Http;
+
+namespace BELVONIA.Api.WebControllers
+{
+    public class LoginController : ApiController
+    {
+
+        private DortarioEntities db = new DortarioEntities();
+
+        #region
+        //Login-Admin
+        [System.Web.Http.HttpPostAttribute]
+        public async Task<IHttpActionResult> Login(LoginVM model)
+        {
+            var user = db.A_U_Management.Where(c => c.Email == model.Email && c.Password == model.Password).FirstOrDefault();
+            if (user == null || user.Password != model.Password)
+            {
+                return Ok("fail");
+            }
+            A_U_Management data = new A_U_Management();
+            data.Email = user.Email;
+            data.RoleId = user.RoleId;
+            data.UserID = user.UserID;
+            data.FirstName = user.FirstName;
+            data.UserName = user.UserName;
+            return Ok(data);
+        }
+
+        #endregion
+    }
+}
