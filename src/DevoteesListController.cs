@@ -1,7 +1,7 @@
-using Azure.Core;
 using Azure.Storage.Blobs;
 using Azure.Storage.Blobs.Models;
-using BELVONIA.Api.ViewModel;
+using BELVONIA.Api.ViewModels;
+using BELVONIA.Api.ProcessComponents.DocumentRead;
 using BELVONIA.Dal.DataModel;
 using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Blob;

@@ -13,7 +13,7 @@ namespace BELVONIA.Api.WebControllers
 {
     public class DonationEntryController : ApiController
     {
-        ChidambaraEntities db = new ChidambaraEntities();
+        DortarioEntities db = new DortarioEntities();
         public String str;
         string dbb = "";
         [HttpPost]

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Http;
+using BELVONIA.Api.ProcessComponents.DocumentRead;
 using BELVONIA.Dal.DataModel;
 using System.IO;
 using System.Web.Hosting;

@@ -1,4 +1,5 @@
 using BELVONIA.Api.ViewModels;
+using BELVONIA.Api.ProcessComponents.DocumentRead;
 using BELVONIA.Dal.DataModel;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using BELVONIA.Api.Infrastructure;
+using BELVONIA.Api.ProcessComponents.DocumentRead;
 using BELVONIA.Dal.DataModel;
 using System;
 using System.Collections.Generic;

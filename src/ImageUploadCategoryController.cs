@@ -1,4 +1,3 @@
-using BELVONIA.Api.Infrastructure;
 using BELVONIA.Api.WebControllers;
 using BELVONIA.Dal.DataModel;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using BELVONIA.Api.Infrastructure;
 using BELVONIA.Dal.DataModel;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using BELVONIA.Dal.DataModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Web.Helpers;
 using System.Web.Http;
 using System.Web.UI;
 

@@ -1,4 +1,5 @@
 using BELVONIA.Api.ViewModels;
+using BELVONIA.Api.ProcessComponents.DocumentRead;
 using BELVONIA.Dal.DataModel;
 using System;
 using System.Collections.Generic;
@@ -7,7 +8,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Http;
-using System.Web.Http.Cors;
 
 namespace BELVONIA.Api.WebControllers
 {

@@ -1,5 +1,6 @@
 using BELVONIA.Api.Classes;
 using BELVONIA.Api.ViewModels;
+using BELVONIA.Api.ProcessComponents.DocumentRead;
 using BELVONIA.Dal.DataModel;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
@@ -15,6 +16,7 @@ using System.Net.Mail;
 using System.Net.Mime;
 using System.Web;
 using System.Web.Http;
+using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 
 namespace BELVONIA.Api.WebControllers
 {

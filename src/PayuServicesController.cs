@@ -1,8 +1,7 @@
 using BELVONIA.Api.Classes;
-using BELVONIA.Api.Helpers;
 using BELVONIA.Api.ViewModels;
+using BELVONIA.Api.ProcessComponents.DocumentRead;
 using BELVONIA.Dal.DataModel;
-using Microsoft.AspNet.Identity;
 using Newtonsoft.Json;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
@@ -14,6 +13,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Mail;
 using System.Web.Http;
+using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 
 namespace BELVONIA.Api.WebControllers
 {

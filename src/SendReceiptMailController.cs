@@ -13,6 +13,7 @@ using BELVONIA.Api.ProcessComponents.DocumentRead;
 using BELVONIA.Api.ViewModels;
 using BlobDocuments = BELVONIA.Api.ProcessComponents.DocumentRead.BlobDocuments;
 using BELVONIA.Dal.DataModel;
+using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 
 namespace BELVONIA.Api.WebControllers
 {
@@ -157,14 +158,14 @@ namespace BELVONIA.Api.WebControllers
             PdfSharp.Drawing.XGraphics gfx = PdfSharp.Drawing.XGraphics.FromPdfPage(page);
 
             // Create a font
-            PdfSharp.Drawing.XFont font = new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyle.Regular);
-            PdfSharp.Drawing.XFont fontLine = new PdfSharp.Drawing.XFont("Verdana", 6, PdfSharp.Drawing.XFontStyle.Regular);
+            PdfSharp.Drawing.XFont font = new PdfSharp.Drawing.XFont("Verdana", 10, XFontStyle.Regular);
+            PdfSharp.Drawing.XFont fontLine = new PdfSharp.Drawing.XFont("Verdana", 6, XFontStyle.Regular);
             
-            PdfSharp.Drawing.XFont fontbold = new PdfSharp.Drawing.XFont("Verdana", 8, PdfSharp.Drawing.XFontStyle.Bold);
+            PdfSharp.Drawing.XFont fontbold = new PdfSharp.Drawing.XFont("Verdana", 8, XFontStyle.Bold);
 
-            PdfSharp.Drawing.XFont fontbolda = new PdfSharp.Drawing.XFont("Verdana", 26, PdfSharp.Drawing.XFontStyle.Bold);
-            PdfSharp.Drawing.XFont fontbold1a = new PdfSharp.Drawing.XFont("Verdana", 15, PdfSharp.Drawing.XFontStyle.Bold);
-            PdfSharp.Drawing.XFont fontbold3a = new PdfSharp.Drawing.XFont("Verdana", 9, PdfSharp.Drawing.XFontStyle.Bold);
+            PdfSharp.Drawing.XFont fontbolda = new PdfSharp.Drawing.XFont("Verdana", 26, XFontStyle.Bold);
+            PdfSharp.Drawing.XFont fontbold1a = new PdfSharp.Drawing.XFont("Verdana", 15, XFontStyle.Bold);
+            PdfSharp.Drawing.XFont fontbold3a = new PdfSharp.Drawing.XFont("Verdana", 9, XFontStyle.Bold);
 
 
 

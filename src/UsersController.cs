@@ -19,11 +19,11 @@ namespace BELVONIA.Api.WebControllers
             List<UserDetailsVM> user= new List<UserDetailsVM>();
             for (int i = 0; i < users.Count; i++)
             {
-                var cityid = users[i].CityID;
-                var countryid = users[i].CountryID;
+                var cityid = users[i].City;
+                var countryid = users[i].Country;
                 var cityname= db.C_City.Where(c=>c.CityID==cityid).Select(c=>c.CityName).FirstOrDefault();
                 var countryname = db.C_Country.Where(c => c.CntID == countryid).Select(c => c.CntName).FirstOrDefault();
-                var stateid = users[i].StateID;
+                var stateid = users[i].State;
                 var statename= db.C_State.Where(c => c.StateID == stateid).Select(c => c.StateName).FirstOrDefault();
                 var roleid= users[i].RoleId;
                 var rolename= db.A_U_RoleMaster.Where(c => c.RoleID == roleid).Select(c => c.RoleName).FirstOrDefault();

@@ -1,4 +1,4 @@
-using BELVONIA.Api.App_Code;
+using BELVONIA.Api.ProcessComponents.DocumentRead;
 using BELVONIA.Dal.DataModel;
 using Newtonsoft.Json;
 using System;
@@ -10,7 +10,6 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Http;
-using System.Web.Http.Cors;
 using System.Web.UI;
 
 namespace BELVONIA.Api.WebControllers

@@ -3,7 +3,6 @@ using BELVONIA.Dal.DataModel;
 using System;
 using System.Globalization;
 using System.Web;
-using System.Web.Mvc;
 
 namespace BELVONIA.Api.Classes
 {
