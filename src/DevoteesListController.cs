@@ -56,7 +56,7 @@ namespace BELVONIA.Api.WebControllers
                         Uri uriOne = new Uri(doclink);
                         string baseUrlone = uriOne.Scheme + "://" + uriOne.Host + uriOne.AbsolutePath + @"/";
                         string blobNameone = uriOne.Segments[uriOne.Segments.Length - 1];
-                        string connectionString = "DefaultEndpointsProtocol=https;AccountName=<STORAGE_ACCOUNT_NAME>;AccountKey=<STORAGE_ACCOUNT_KEY>;EndpointSuffix=core.windows.net";
+                        string connectionString = System.Configuration.ConfigurationManager.AppSettings["StorageConnectionString"];
                         CloudStorageAccount storageAccount = CloudStorageAccount.Parse(connectionString);
                         BlobServiceClient blobServiceClient = new BlobServiceClient(connectionString);
                         BlobContainerClient containerClient = blobServiceClient.GetBlobContainerClient("pictures");
@@ -442,7 +442,7 @@ namespace BELVONIA.Api.WebControllers
                         Uri uriOne = new Uri(doclink);
                         string baseUrlone = uriOne.Scheme + "://" + uriOne.Host + uriOne.AbsolutePath + @"/";
                         string blobNameone = uriOne.Segments[uriOne.Segments.Length - 1];
-                        string connectionString = "DefaultEndpointsProtocol=https;AccountName=<STORAGE_ACCOUNT_NAME>;AccountKey=<STORAGE_ACCOUNT_KEY>;EndpointSuffix=core.windows.net";
+                        string connectionString = System.Configuration.ConfigurationManager.AppSettings["StorageConnectionString"];
 
                         if (individualoption == "true")
                         {

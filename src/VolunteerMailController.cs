@@ -121,7 +121,7 @@ namespace BELVONIA.Api.WebControllers
 
                     string blobNameone = uriOne.Segments[uriOne.Segments.Length - 1];
 
-                    string connectionString = "DefaultEndpointsProtocol=https;AccountName=<storage-account-name>;AccountKey=<storage-account-key>;EndpointSuffix=core.windows.net";
+                    string connectionString = System.Configuration.ConfigurationManager.AppSettings["StorageConnectionString"];
 
 
 
