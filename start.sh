@@ -27,7 +27,7 @@ command -v mono >/dev/null || need="$need mono-complete"
 command -v fastcgi-mono-server4 >/dev/null || need="$need mono-fastcgi-server4"
 command -v nginx >/dev/null || need="$need nginx-light"
 command -v sqlite3 >/dev/null || need="$need sqlite3"
-python3 -c "import aiosmtpd" 2>/dev/null || need="$need python3-aiosmtpd"
+/usr/bin/python3 -c "import aiosmtpd" 2>/dev/null || need="$need python3-aiosmtpd"
 [ -f /usr/share/fonts/truetype/dejavu/DejaVuSans.ttf ] || need="$need fonts-dejavu-core"
 [ -f /usr/share/zoneinfo/Asia/Kolkata ] || need="$need tzdata"
 if [ -n "$need" ]; then
@@ -54,7 +54,7 @@ export TZDIR="$run/zoneinfo"
 
 mkdir -p "$run/mail/tmp" "$run/mail/new" "$run/mail/cur" "$run/blobs" "$run/nginx"
 for port in 25 80; do
-    python3 -m aiosmtpd -n -l 127.0.0.1:$port -c aiosmtpd.handlers.Mailbox "$run/mail" > "$run/smtp$port.log" 2>&1 &
+    /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:$port -c aiosmtpd.handlers.Mailbox "$run/mail" > "$run/smtp$port.log" 2>&1 &
     echo $! > "$run/smtp$port.pid"
 done
 "$root/stubs/node_modules/.bin/azurite-blob" --blobHost 127.0.0.1 --blobPort 10000 -l "$run/blobs" --skipApiVersionCheck --loose > "$run/azurite.log" 2>&1 &
