@@ -453,7 +453,7 @@ namespace BELVONIA.Api.WebControllers
                             var volunteerdata = db.Devotees_List.Where(c => c.DevoteesID == userid).FirstOrDefault();
                             
 
-                            var documentdata = await Task.Run(() => db.VolunteerMailDocuments.OrderByDescending(c => c.Id).FirstOrDefault());
+                            var documentdata = await Task.Run(() => db.DevoteesMailDocuments.OrderByDescending(c => c.Id).FirstOrDefault());
                             int? documentscount = 0;
                             if (documentdata == null || documentdata == null)
                             {
@@ -537,7 +537,7 @@ namespace BELVONIA.Api.WebControllers
                                                 {
                                                     SendMailToDevotees(mailsubject, mailmessage, volunteeremail, byteone, hpf.FileName);
 
-                                                    var documentdata = await Task.Run(() => db.VolunteerMailDocuments.OrderByDescending(c => c.Id).FirstOrDefault());
+                                                    var documentdata = await Task.Run(() => db.DevoteesMailDocuments.OrderByDescending(c => c.Id).FirstOrDefault());
                                                     int? documentscount = 0;
                                                     if (documentdata == null || documentdata == null)
                                                     {

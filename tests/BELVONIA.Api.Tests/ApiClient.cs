@@ -15,7 +15,7 @@ namespace BELVONIA.Api.Tests
     public static class ApiClient
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromMinutes(2) };
-        static readonly string root = FindRoot();
+        public static readonly string Root = FindRoot();
         public static readonly string Url = (Environment.GetEnvironmentVariable("API_URL") ?? "http://127.0.0.1:8080").TrimEnd('/') + "/api/";
 
         static string FindRoot()
@@ -82,7 +82,7 @@ namespace BELVONIA.Api.Tests
         // Runs SQL on the API's database with the sqlite3 shell; rows come back as lines, columns split by '|'.
         public static string Sql(string sql)
         {
-            var psi = new ProcessStartInfo("sqlite3", "\"" + Path.Combine(root, "src", "App_Data", "dortario.db") + "\"")
+            var psi = new ProcessStartInfo("sqlite3", "\"" + Path.Combine(Root, "src", "App_Data", "dortario.db") + "\"")
             {
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
@@ -102,7 +102,7 @@ namespace BELVONIA.Api.Tests
         // The messages the mail relay stand-in received that contain the marker.
         public static List<string> Mails(string marker)
         {
-            return Directory.GetFiles(Path.Combine(root, ".run", "mail", "new"))
+            return Directory.GetFiles(Path.Combine(Root, ".run", "mail", "new"))
                 .Select(f => System.IO.File.ReadAllText(f))
                 .Where(m => m.Contains(marker))
                 .ToList();

@@ -1,0 +1,204 @@
+using Newtonsoft.Json.Linq;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Xunit;
+using static BELVONIA.Api.Tests.ApiClient;
+
+namespace BELVONIA.Api.Tests
+{
+    public class PeopleTests
+    {
+        static int DevoteeId(string email)
+        {
+            return int.Parse(Sql("SELECT MAX(DevoteesID) FROM Devotees_List WHERE Email = '" + email + "'"));
+        }
+
+        static string AddDevotee(string email, string calendar = "2026-05-12")
+        {
+            return PostForm("DevoteesList/AddDevotees", new
+            {
+                DevoteeName = "Ravi", DevoteeEmail = email, DevoteeAddress = "Mysuru", DevoteeMasa = "Kartika", DevoteePaksha = "Shukla",
+                DevoteeTithi = "Panchami", DevoteeCalendar = calendar, Calendarday = "Tuesday"
+            });
+        }
+
+        [Fact]
+        public void DevoteeIsAddedOncePerEmailEditedAndDeleted()
+        {
+            string email = Unique("dev") + "@site.example";
+            Assert.Equal("\"1\"", AddDevotee(email));
+            Assert.Equal("\"2\"", AddDevotee(email));
+            int id = DevoteeId(email);
+            Assert.Equal("Kartika Masa Shukla Paksha Panchami Tithi |12|05|2026|12-05-2026", Sql("SELECT SevaDate, DayDate, Month, Year, FullDate FROM Devotees_List WHERE DevoteesID = " + id));
+            Assert.Contains(GetJson("DevoteesList/GetAllDevoteesList"), d => (int)d["DevoteesID"] == id);
+
+            PostForm("DevoteesList/EditDevotees", new { EditDevoteeID = id.ToString(), EditDevoteeName = "Ravi K", EditDevoteeEmail = email, EditDevoteeCalendar = "2027-01-03" });
+            Assert.Equal("Ravi K|01|2027|03-01-2027", Sql("SELECT Name, Month, Year, FullDate FROM Devotees_List WHERE DevoteesID = " + id));
+            PostForm("DevoteesList/EditDevotees", new { EditDevoteeID = id.ToString(), EditDevoteeName = "Ravi", EditDevoteeEmail = email, EditDevoteeCalendar = "" });
+            Assert.Equal("Ravi|01|", Sql("SELECT Name, Month, FullDate FROM Devotees_List WHERE DevoteesID = " + id));
+
+            Assert.Equal("\"1\"", Get("DevoteesList/GetDeleteDevotee/" + id));
+            Assert.Equal("\"0\"", Get("DevoteesList/GetDeleteDevotee/" + id));
+        }
+
+        [Fact]
+        public void MailToAllDevoteesReachesEachAddressAndIsRecordedWithItsDocument()
+        {
+            string email = Unique("all") + "@site.example";
+            AddDevotee(email);
+            AddDevotee(Unique("noaddress"), "");
+            Assert.Contains(GetJson("DevoteesList/GetAllDevoteesListMail"), d => (string)d["Email"] == email);
+            Assert.DoesNotContain(GetJson("DevoteesList/GetAllDevoteesListMail"), d => !((string)d["Email"]).Contains("@"));
+
+            string subject = Unique("Utsava");
+            PostForm("DevoteesList/MailToDevotees", new { AllUserOption = "true", IndividualOption = "false", Subject = subject, Message = "<b>Come</b>" },
+                File("doc", "invite.pdf", "%PDF invite"));
+            var mails = Mails(subject);
+            string mail = Assert.Single(mails, m => m.Contains("To: " + email));
+            Assert.Contains("<b>Come</b>", mail);
+            Assert.Contains("filename=invite.pdf", mail);
+            Assert.All(mails, m => Assert.Contains("@", m.Split('\n').First(l => l.StartsWith("To: "))));
+            Assert.Equal(Sql("SELECT MAX(Id) FROM DevoteesMailDocument"), Sql("SELECT MailDocumentID FROM DevoteesMail WHERE MailSubject = '" + subject + "' AND ToVolunteer = '" + email + "'"));
+        }
+
+        [Fact]
+        public void MailToOneDevoteeReachesOnlyThem()
+        {
+            string email = Unique("one") + "@site.example";
+            AddDevotee(email);
+            AddDevotee(Unique("other") + "@site.example");
+            string subject = Unique("Personal");
+            PostForm("DevoteesList/MailToDevotees", new { AllUserOption = "false", IndividualOption = "true", IndividualRecipientID = DevoteeId(email).ToString(), Subject = subject, Message = "Hello" },
+                File("doc", "letter.pdf", "%PDF letter"));
+            Assert.Contains("To: " + email, Assert.Single(Mails(subject)));
+            Assert.Equal("Yes", Sql("SELECT UploadType FROM DevoteesMailDocument WHERE Id = (SELECT MAX(Id) FROM DevoteesMailDocument)"));
+            Assert.Equal("0", Sql("SELECT COUNT(*) FROM DevoteesMailDocument WHERE UploadType = 'Yes' AND Id < (SELECT MAX(Id) FROM DevoteesMailDocument)"));
+        }
+
+        [Fact]
+        public void DevoteesExcelUploadIsFetchedBackFromTheBlobStore()
+        {
+            string content = Unique("workbook ");
+            PostForm("DevoteesList/UploadExcelData", new { }, File("file", "devotees.xlsx", content));
+            Assert.Equal(content, System.IO.File.ReadAllText(Path.Combine(Root, ".run", "C:\\excelfiledata.xlxs")));
+        }
+
+        static void AddPuduvattudar(string name, string calendar)
+        {
+            Assert.Equal("\"1\"", PostForm("Puduvattudars/AddPuduvattudars", new { PuduvattudarsName = name, PuduvattudarsSeva = "Puja", PuduvattudarsMasa = "Magha", PuduvattudarsPaksha = "Krishna", PuduvattudarsTithi = "Dashami", PuduvattudarsCalendar = calendar }));
+        }
+
+        [Fact]
+        public void PuduvattudarsAreFilteredByMonthAndYearAndSortedByDay()
+        {
+            string name = Unique("P");
+            AddPuduvattudar(name + "a", "1901-02-20");
+            AddPuduvattudar(name + "b", "1901-02-03");
+            AddPuduvattudar(name + "c", "1902-02-09");
+            AddPuduvattudar(name + "d", "");
+
+            Assert.Equal(new[] { name + "b", name + "c", name + "a" }, JToken.Parse(PostForm("Puduvattudars/MonthPuduvatudars", new { MonthID = "02" })).Select(p => (string)p["Name"]).Where(n => n.StartsWith(name)));
+            Assert.Equal(new[] { name + "a", name + "b" }, JToken.Parse(PostForm("Puduvattudars/MonthYearPuduvatudars", new { MonthID = "02", YearID = "1901" })).Select(p => (string)p["Name"]).Where(n => n.StartsWith(name)));
+            Assert.Equal(new[] { name + "c" }, JToken.Parse(PostForm("Puduvattudars/YearPuduvatudars", new { YearID = "1902" })).Select(p => (string)p["Name"]).Where(n => n.StartsWith(name)));
+            Assert.Equal(4, GetJson("Puduvattudars/GetAllPuduvattudarsList").Count(p => ((string)p["Name"]).StartsWith(name)));
+            Assert.DoesNotContain(GetJson("DevoteesList/GetAllDevoteesList"), p => ((string)p["Name"]).StartsWith(name));
+            Assert.Equal(Sql("SELECT COUNT(*) FROM Month"), GetJson("Puduvattudars/GetMonth").Count().ToString());
+        }
+
+        [Fact]
+        public void PuduvattudarIsEditedWithOrWithoutADateAndDeleted()
+        {
+            string name = Unique("E");
+            AddPuduvattudar(name, "2026-05-20");
+            string id = Sql("SELECT DevoteesID FROM Devotees_List WHERE Name = '" + name + "'");
+            PostForm("Puduvattudars/EditPuduvattudar", new { EditPuduvattudarID = id, EditPuduvattudarName = name, EditPuduvattudarSeva = "Homa", EditPuduvattudarMasa = "Chaitra", EditPuduvattudarPaksha = "Shukla", EditPuduvattudarTithi = "Prathama", EditPuduvattudarCalendar = "2027-01-02" });
+            Assert.Equal("Homa|Chaitra Masa Shukla Paksha Prathama Tithi |02-01-2027", Sql("SELECT SevaType, SevaDate, FullDate FROM Devotees_List WHERE DevoteesID = " + id));
+            PostForm("Puduvattudars/EditPuduvattudar", new { EditPuduvattudarID = id, EditPuduvattudarName = name, EditPuduvattudarSeva = "Seva", EditPuduvattudarCalendar = "" });
+            Assert.Equal("Seva|02-01-2027", Sql("SELECT SevaType, FullDate FROM Devotees_List WHERE DevoteesID = " + id));
+
+            Assert.Equal("\"1\"", Get("Puduvattudars/GetDeletePuduvattudar/" + id));
+            Assert.Equal("\"0\"", Get("Puduvattudars/GetDeletePuduvattudar/" + id));
+        }
+
+        [Fact]
+        public void SevaSadanaSubscriberIsAddedListedEditedAndDeleted()
+        {
+            string name = Unique("S");
+            Assert.Equal("\"1\"", PostForm("SevaSadana/AddSevaSadana", new { SevasadanaName = name, SevasadanaCalendar = "2026-08-15" }));
+            JToken row = GetJson("SevaSadana/GetAllSevasadanaList").Single(s => (string)s["Name"] == name);
+            Assert.Equal("15-08-2026", (string)row["FullDate"]);
+            int id = (int)row["DevoteesID"];
+
+            PostForm("SevaSadana/EditSevaSadana", new { EditSevaSadanaID = id.ToString(), EditSevaSadanaName = name + "e", EditSevaSadanaCalendar = "2026-09-01" });
+            Assert.Equal(name + "e|09|01-09-2026", Sql("SELECT Name, Month, FullDate FROM Devotees_List WHERE DevoteesID = " + id));
+
+            Assert.Equal("\"1\"", Get("SevaSadana/GetDeleteSevaSadana/" + id));
+            Assert.Equal("\"0\"", Get("SevaSadana/GetDeleteSevaSadana/" + id));
+        }
+
+        [Fact]
+        public void KumbhaabhishekaDevoteeIsAddedUpdatedAndDeleted()
+        {
+            string name = Unique("K");
+            Assert.Equal("\"1\"", PostForm("KumbhaabhishekaDevotees/AddDevotees", new { DevoteeName = name, Amount = "500", SevaDay = "15-08-2026", Nakshatra = "Ashwini", NakshatraID = "3", PrasadaSentID = "1" }));
+            Assert.Equal("\"0\"", PostForm("KumbhaabhishekaDevotees/AddDevotees", new { DevoteeName = name, SevaDay = "not a date" }));
+            JToken row = GetJson("KumbhaabhishekaDevotees/GetDevoteedata").Single(d => (string)d["DevoteeName"] == name);
+            Assert.Equal("15-08-2026|Ashwini|3|500", string.Join("|", new[] { "Sevaday", "NakshatraName", "NakshatraID", "Amount" }.Select(k => (string)row[k])));
+            string id = (string)row["KumbhaabhishekaID"];
+
+            Assert.Equal("\"1\"", PostForm("KumbhaabhishekaDevotees/UpdateDevotees", new { DevoteeUpdateID = id, DevoteeName = name + "u", Amount = "600", SevaDay = "2026-08-16" }));
+            Assert.Equal(name + "u|600|16-08-2026", Sql("SELECT DevoteeName, Amount, Sevaday FROM KumbhaabhishekaDevotee WHERE KumbhaabhishekaID = " + id));
+            Assert.Equal("\"2\"", PostForm("KumbhaabhishekaDevotees/UpdateDevotees", new { DevoteeUpdateID = "0", SevaDay = "2026-08-16" }));
+
+            Assert.Equal("\"1\"", PostForm("KumbhaabhishekaDevotees/DeleteDevotees", new { DevoteeDeleteID = id }));
+            Assert.Equal("\"2\"", PostForm("KumbhaabhishekaDevotees/DeleteDevotees", new { DevoteeDeleteID = id }));
+        }
+
+        static string RegisterVolunteer(string email, params System.Tuple<string, string, byte[]>[] files)
+        {
+            return PostForm("Volunteers/PostVolunteerRegistrationAngular", new { credentials = new JObject { ["Name"] = "Vol", ["Email"] = email, ["State"] = "Karnataka", ["City"] = "Mysuru" }.ToString() }, files);
+        }
+
+        [Fact]
+        public void VolunteerRegistersOncePerEmailIsUpdatedWithPlaceNamesAndDeleted()
+        {
+            string email = Unique("vol") + "@site.example";
+            Assert.Equal("\"1\"", RegisterVolunteer(email, File("profileimage", "me.png", "volunteer photo")));
+            Assert.Equal("\"0\"", RegisterVolunteer(email));
+            int id = int.Parse(Sql("SELECT ID FROM VolunteerRegistration WHERE Email = '" + email + "'"));
+            Assert.Equal("volunteer photo", Encoding.UTF8.GetString(Download(Sql("SELECT Image FROM VolunteerRegistration WHERE ID = " + id))));
+            Assert.Contains(GetJson("Volunteers/GetVolunteers"), v => (int)v["ID"] == id && (string)v["City"] == "Mysuru");
+
+            Sql("INSERT INTO C_State(StateName) VALUES('VState'); INSERT INTO C_Country(CntName) VALUES('VCountry');");
+            var update = new JObject { ["ID"] = id, ["Name"] = "Vol2", ["Email"] = email, ["StateID"] = int.Parse(Sql("SELECT MAX(StateID) FROM C_State")), ["CountryID"] = int.Parse(Sql("SELECT MAX(CntID) FROM C_Country")) };
+            Assert.Equal("\"1\"", PostForm("Volunteers/PostVolunteerRegistrationUpdateAngular", new { credentials = update.ToString() }));
+            Assert.Equal("Vol2|" + Sql("SELECT StateName FROM C_State WHERE StateID = " + update["StateID"]) + "|" + Sql("SELECT CntName FROM C_Country WHERE CntID = " + update["CountryID"]), Sql("SELECT Name, State, Country FROM VolunteerRegistration WHERE ID = " + id));
+            Assert.Equal("\"0\"", PostForm("Volunteers/PostVolunteerRegistrationUpdateAngular", new { credentials = "{\"ID\":0}" }));
+
+            Get("Volunteers/GetDeleteVolunteerData/" + id);
+            Assert.Equal("0", Sql("SELECT COUNT(*) FROM VolunteerRegistration WHERE ID = " + id));
+        }
+
+        [Fact]
+        public void VolunteerMailGoesToVolunteersWithAnAddressOnly()
+        {
+            string email = Unique("vm") + "@site.example";
+            RegisterVolunteer(email);
+            RegisterVolunteer(Unique("noaddress"));
+            Assert.Contains(GetJson("VolunteerMail/GetVolunteers"), v => (string)v["Email"] == email);
+            Assert.DoesNotContain(GetJson("VolunteerMail/GetVolunteers"), v => !((string)v["Email"]).Contains("@"));
+
+            string subject = Unique("Seva");
+            PostForm("VolunteerMail/MailToVolunteer", new { AllUserOption = "true", IndividualOption = "false", Subject = subject, Message = "<i>Thanks</i>" }, File("doc", "plan.pdf", "%PDF plan"));
+            Assert.Contains("filename=plan.pdf", Assert.Single(Mails(subject), m => m.Contains("To: " + email)));
+            Assert.All(Mails(subject), m => Assert.Contains("@", m.Split('\n').First(l => l.StartsWith("To: "))));
+            Assert.Equal(Sql("SELECT MAX(Id) FROM VolunteerMailDocument"), Sql("SELECT MailDocumentID FROM VolunteerMail WHERE MailSubject = '" + subject + "' AND ToVolunteer = '" + email + "'"));
+
+            string one = Unique("One");
+            string id = Sql("SELECT ID FROM VolunteerRegistration WHERE Email = '" + email + "'");
+            PostForm("VolunteerMail/MailToVolunteer", new { AllUserOption = "false", IndividualOption = "true", IndividualRecipientID = id, Subject = one, Message = "Hi" }, File("doc", "plan.pdf", "%PDF plan"));
+            Assert.Contains("To: " + email, Assert.Single(Mails(one)));
+        }
+    }
+}
