@@ -61,7 +61,7 @@ namespace BELVONIA.Api.Tests
             Assert.Equal("UCity", (string)user["City"]);
             Assert.Equal("UState", (string)user["State"]);
             Assert.Equal("UCountry", (string)user["Country"]);
-            Assert.Equal((string)Sql("SELECT RoleName FROM A_U_RoleMaster WHERE RoleID = 1"), (string)user["RoleId"]);
+            Assert.Equal(Sql("SELECT RoleName FROM A_U_RoleMaster WHERE RoleID = 1"), (string)user["RoleId"]);
 
             Get("Users/GetDeleteUserData/" + (int)user["UserID"]);
             Assert.Equal("0", Sql("SELECT COUNT(*) FROM A_U_Management WHERE Email = '" + email + "'"));
