@@ -26,6 +26,7 @@ namespace BELVONIA.Api.WebControllers
                PhoneNumber = feedback.PhoneNumber,
                Remarks = feedback.Remarks,
                Address = feedback.Address,   
+               StartRating = feedback.StartRating,
                DateofFeedback = DateTime.Now,
                IsActive = false,
                IsDeleted = false,

@@ -134,9 +134,10 @@ namespace BELVONIA.Api.Tests
         public void FeedbackIsSavedAndItsFlagsShowInTheList()
         {
             string name = Unique("Guest");
-            Assert.Equal("\"1\"", PostJson("Feedback/PostsaveFeedback", new { Name = name, Email = "g@site.example", Remarks = "Peaceful" }));
+            Assert.Equal("\"1\"", PostJson("Feedback/PostsaveFeedback", new { Name = name, Email = "g@site.example", Remarks = "Peaceful", StartRating = 4 }));
             System.Func<JToken> mine = () => GetJson("Feedback/GetFeedbacks").Single(f => (string)f["Name"] == name);
             Assert.Equal("NO", (string)mine()["isActiveStatus"]);
+            Assert.Equal(4, (int)mine()["StartRating"]);
             int id = (int)mine()["ID"];
 
             Get("Feedback/ActivateFeedback/" + id);
