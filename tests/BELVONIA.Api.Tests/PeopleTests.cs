@@ -45,21 +45,27 @@ namespace BELVONIA.Api.Tests
         [Fact]
         public void MailToAllDevoteesReachesEachAddressAndIsRecordedWithItsDocument()
         {
-            string email = Unique("all") + "@site.example";
-            AddDevotee(email);
+            // More devotees than the blob library's 50 connections, so a download that leaves its connection open shows.
+            string[] emails = Enumerable.Range(0, 55).Select(i => Unique("all") + "@site.example").ToArray();
+            foreach (string e in emails)
+            {
+                AddDevotee(e);
+            }
+            string email = emails[0];
             AddDevotee(Unique("noaddress"), "");
             Assert.Contains(GetJson("DevoteesList/GetAllDevoteesListMail"), d => (string)d["Email"] == email);
             Assert.DoesNotContain(GetJson("DevoteesList/GetAllDevoteesListMail"), d => !((string)d["Email"]).Contains("@"));
 
-            string subject = Unique("Utsava");
-            PostForm("DevoteesList/MailToDevotees", new { AllUserOption = "true", IndividualOption = "false", Subject = subject, Message = "<b>Come</b>" },
-                File("doc", "invite.pdf", "%PDF invite"));
-            var mails = Mails(subject);
-            string mail = Assert.Single(mails, m => m.Contains("To: " + email));
-            Assert.Contains("<b>Come</b>", mail);
-            Assert.Contains("filename=invite.pdf", mail);
-            Assert.All(mails, m => Assert.Contains("@", m.Split('\n').First(l => l.StartsWith("To: "))));
-            Assert.Equal(Sql("SELECT MAX(Id) FROM DevoteesMailDocument"), Sql("SELECT MailDocumentID FROM DevoteesMail WHERE MailSubject = '" + subject + "' AND ToVolunteer = '" + email + "'"));
+            foreach (string subject in new[] { Unique("Utsava"), Unique("Utsava") })
+            {
+                PostForm("DevoteesList/MailToDevotees", new { AllUserOption = "true", IndividualOption = "false", Subject = subject, Message = "<b>Come</b>" },
+                    File("doc", "invite.pdf", "%PDF invite"));
+                var mails = Mails(subject);
+                Assert.All(emails, e => Assert.Contains("filename=invite.pdf", Assert.Single(mails, m => m.Contains("To: " + e))));
+                Assert.Contains("<b>Come</b>", mails[0]);
+                Assert.All(mails, m => Assert.Contains("@", m.Split('\n').First(l => l.StartsWith("To: "))));
+                Assert.Equal(Sql("SELECT MAX(Id) FROM DevoteesMailDocument"), Sql("SELECT MailDocumentID FROM DevoteesMail WHERE MailSubject = '" + subject + "' AND ToVolunteer = '" + email + "'"));
+            }
         }
 
         [Fact]
