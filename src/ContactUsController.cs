@@ -70,7 +70,7 @@ You have a new Contact Us from &nbsp;" + HttpUtility.HtmlEncode(name) + @" With 
 
                 smptoutlook.EnableSsl = false;
                 smptoutlook.UseDefaultCredentials = false;
-                smptoutlook.Credentials = new NetworkCredential(fenrezoAddress, "<smtp-password>");
+                smptoutlook.Credentials = new NetworkCredential(fenrezoAddress, System.Configuration.ConfigurationManager.AppSettings["SmtpPassword"]);
 
                 smptoutlook.Send(message);
             }

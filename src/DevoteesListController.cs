@@ -638,7 +638,7 @@ namespace BELVONIA.Api.WebControllers
                 smtp.UseDefaultCredentials = false;
                 smtp.Credentials = new NetworkCredential(
                      mailfrom,
-                     "<SMTP_PASSWORD>"
+                     System.Configuration.ConfigurationManager.AppSettings["SmtpPassword"]
                 );
 
                 smtp.Send(mm);

@@ -542,7 +542,7 @@ namespace BELVONIA.Api.WebControllers
                 smtp.Port = 25;
                 smtp.EnableSsl = false;
                 smtp.UseDefaultCredentials = false;
-                smtp.Credentials = new NetworkCredential(mailfrom, "<smtp-password>");
+                smtp.Credentials = new NetworkCredential(mailfrom, System.Configuration.ConfigurationManager.AppSettings["SmtpPassword"]);
                 smtp.Send(mail);
             }
             catch (Exception ex)
@@ -574,7 +574,7 @@ namespace BELVONIA.Api.WebControllers
                 smtp.Port = 25;
                 smtp.EnableSsl = false;
                 smtp.UseDefaultCredentials = false;
-                smtp.Credentials = new NetworkCredential(mailfrom, "<smtp-password>");
+                smtp.Credentials = new NetworkCredential(mailfrom, System.Configuration.ConfigurationManager.AppSettings["SmtpPassword"]);
                 smtp.Send(mail);
             }
             catch (Exception ex)

@@ -525,7 +525,7 @@ namespace BELVONIA.Api.WebControllers
                 SmtpServer.Port = 25;
                 SmtpServer.EnableSsl = false;
                 SmtpServer.UseDefaultCredentials = false;
-                SmtpServer.Credentials = new NetworkCredential(fromAddress, "<SMTP_PASSWORD>");
+                SmtpServer.Credentials = new NetworkCredential(fromAddress, System.Configuration.ConfigurationManager.AppSettings["SmtpPassword"]);
                 SmtpServer.Send(msg);
             }
             catch (Exception ex)

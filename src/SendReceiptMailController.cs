@@ -406,7 +406,7 @@ PdfSharp.Drawing.XStringFormats.TopLeft);
                 smtp.Port = 25;
                 smtp.EnableSsl = false;
                 smtp.UseDefaultCredentials = false;
-                smtp.Credentials = new NetworkCredential(from, "<smtp-password>");
+                smtp.Credentials = new NetworkCredential(from, System.Configuration.ConfigurationManager.AppSettings["SmtpPassword"]);
                 smtp.Send(mm);
             }
             catch (Exception ex)
@@ -476,7 +476,7 @@ PdfSharp.Drawing.XStringFormats.TopLeft);
                 smtp.Port = 25;
                 smtp.EnableSsl = false;
                 smtp.UseDefaultCredentials = false;
-                smtp.Credentials = new NetworkCredential(tosellerEmail, "<smtp-password>");
+                smtp.Credentials = new NetworkCredential(tosellerEmail, System.Configuration.ConfigurationManager.AppSettings["SmtpPassword"]);
                 smtp.Send(mm);
             }
             catch (Exception ex)

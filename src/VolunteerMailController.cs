@@ -328,7 +328,7 @@ namespace BELVONIA.Api.WebControllers
                 Client.Port = 80;
                 Client.EnableSsl = false;
                 Client.UseDefaultCredentials = false;
-                Client.Credentials = new NetworkCredential(fromMailAccount, "<smtp-password>");
+                Client.Credentials = new NetworkCredential(fromMailAccount, System.Configuration.ConfigurationManager.AppSettings["SmtpPassword"]);
                 Client.Send(message);
             }
             catch (Exception ex)

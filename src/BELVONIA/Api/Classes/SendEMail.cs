@@ -20,7 +20,7 @@ namespace BELVONIA.Api.Classes
                 mailclient.Port = 80;
                 mailclient.EnableSsl = true;
                 mailclient.UseDefaultCredentials = false;
-                mailclient.Credentials =  new System.Net.NetworkCredential(fromAddress, "YOUR_SMTP_PASSWORD");
+                mailclient.Credentials =  new System.Net.NetworkCredential(fromAddress, System.Configuration.ConfigurationManager.AppSettings["SmtpPassword"]);
                 mailclient.Send(mymessage);
 
 

@@ -22,11 +22,11 @@ namespace BELVONIA.Api.Classes
 
             if (test)
             {
-                var testMerchantKey = "YOUR_MERCHANT_KEY";
-                var testMerchantSalt = "YOUR_MERCHANT_SALT";
+                var testMerchantKey = System.Configuration.ConfigurationManager.AppSettings["MerchantKey"];
+                var testMerchantSalt = System.Configuration.ConfigurationManager.AppSettings["MerchantSalt"];
 
                 myremotepost.Url = "https://secure.payu.in/_payment";
-                myremotepost.Add("key", "YOUR_MERCHANT_KEY");
+                myremotepost.Add("key", testMerchantKey);
                 myremotepost.Add("txnid", paymentLink);
                 myremotepost.Add("amount", datafromView.Amount);
                 myremotepost.Add("productinfo", datafromView.DesBusiness);
