@@ -1,3 +1,4 @@
+using Application.Security.PasswordHashing;
 using BELVONIA.Api.ViewModels;
 using BELVONIA.Dal.DataModel;
 using System.Linq;
@@ -17,8 +18,14 @@ namespace BELVONIA.Api.WebControllers
         [System.Web.Http.HttpPostAttribute]
         public async Task<IHttpActionResult> Login(LoginVM model)
         {
-            var user = db.A_U_Management.Where(c => c.Email == model.Email && c.Password == model.Password).FirstOrDefault();
-            if (user == null || user.Password != model.Password)
+            var user = db.A_U_Management.Where(c => c.Email == model.Email).FirstOrDefault();
+            // Passwords stored in plain text before they were hashed are hashed at their first login.
+            if (user != null && model.Password != null && user.Password == model.Password && !model.Password.StartsWith("$HASH|V1$"))
+            {
+                user.Password = SecurePasswordHasher.Hash(model.Password);
+                db.SaveChanges();
+            }
+            if (user == null || !SecurePasswordHasher.Verify(model.Password, user.Password))
             {
                 return Ok("fail");
             }

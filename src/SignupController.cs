@@ -24,11 +24,11 @@ namespace BELVONIA.Api.WebControllers
                 var obj = new A_U_Management()
                 {
                     UserID = users.UserID,
-                    FullName=users.UserName,
+                    FullName=users.FullName ?? users.UserName,
                     UserName = users.UserName,
                     Email = users.Email,
                     PhoneNumber = users.PhoneNumber,
-                    Password = users.Password,
+                    Password = SecurePasswordHasher.Hash(users.Password),
                     ConfirmPassword = SecurePasswordHasher.Hash(users.ConfirmPassword),
                     City = users.City,
                     State = users.State,

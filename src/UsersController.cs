@@ -35,7 +35,6 @@ namespace BELVONIA.Api.WebControllers
                     MiddleName = users[i].MiddleName,
                     FullName = users[i].FullName,
                     UserName = users[i].UserName,
-                    Password = users[i].Password,
                     Email = users[i].Email,
                     PhoneNumber = users[i].PhoneNumber,
                     AddressLineone = users[i].AddressLineone,

@@ -14,13 +14,11 @@ namespace BELVONIA.Api.Tests
         }
 
         [Fact]
-        public void SignUpStoresTheUserWithTheConfirmPasswordHashedOnce()
+        public void SignUpStoresTheUserWithBothPasswordsHashed()
         {
             string email = Unique("u") + "@site.example";
-            SignUp(email, "secret1");
-            string hash = Sql("SELECT ConfirmPassword FROM A_U_Management WHERE Email = '" + email + "'");
-            Assert.NotEqual("secret1", hash);
-            Assert.StartsWith("$HASH|V1$", hash);
+            Assert.Equal("\"1\"", PostJson("Signup/PostUserRegistration", new { UserName = "ravi", FullName = "Ravi Kumar", Email = email, Password = "secret1", ConfirmPassword = "secret1" }));
+            Assert.Equal("$HASH|V1$|$HASH|V1$|1|Ravi Kumar", Sql("SELECT substr(ConfirmPassword, 1, 9), substr(Password, 1, 9), ConfirmPassword <> Password, FullName FROM A_U_Management WHERE Email = '" + email + "'"));
 
             Assert.Equal("\"0\"", PostJson("Signup/PostUserRegistration", new { UserName = "again", Email = email, Password = "x", ConfirmPassword = "x" }));
             Assert.Equal("1", Sql("SELECT COUNT(*) FROM A_U_Management WHERE Email = '" + email + "'"));
@@ -42,6 +40,13 @@ namespace BELVONIA.Api.Tests
             Assert.Null((string)user["Password"]);
 
             Assert.Equal("\"fail\"", PostJson("Login/Login", new { Email = email, Password = "wrong" }));
+            Assert.Equal("\"fail\"", PostJson("Login/Login", new { Email = email, Password = Sql("SELECT Password FROM A_U_Management WHERE UserID = " + id) }));
+
+            // A password stored in plain text before hashing still logs in, and is hashed then.
+            Sql("UPDATE A_U_Management SET Password = 'old' WHERE UserID = " + id);
+            Assert.Equal(id, (int)JToken.Parse(PostJson("Login/Login", new { Email = email, Password = "old" }))["UserID"]);
+            Assert.StartsWith("$HASH|V1$", Sql("SELECT Password FROM A_U_Management WHERE UserID = " + id));
+            Assert.Equal(id, (int)JToken.Parse(PostJson("Login/Login", new { Email = email, Password = "old" }))["UserID"]);
         }
 
         [Fact]
@@ -62,6 +67,7 @@ namespace BELVONIA.Api.Tests
             Assert.Equal("UState", (string)user["State"]);
             Assert.Equal("UCountry", (string)user["Country"]);
             Assert.Equal(Sql("SELECT RoleName FROM A_U_RoleMaster WHERE RoleID = 1"), (string)user["RoleId"]);
+            Assert.Equal(JTokenType.Null, user["Password"].Type);
 
             Get("Users/GetDeleteUserData/" + (int)user["UserID"]);
             Assert.Equal("0", Sql("SELECT COUNT(*) FROM A_U_Management WHERE Email = '" + email + "'"));

@@ -26,5 +26,28 @@ namespace Application.Security.PasswordHashing
             Array.Copy(hash, 0, hashBytes, SaltSize, HashSize);
             return string.Format("$HASH|V1${0}${1}", Iterations, Convert.ToBase64String(hashBytes));
         }
+
+        public static bool Verify(string password, string hashedPassword)
+        {
+            string[] parts = (hashedPassword ?? "").Split('$');
+            if (parts.Length != 4 || parts[1] != "HASH|V1")
+            {
+                return false;
+            }
+            byte[] hashBytes = Convert.FromBase64String(parts[3]);
+            byte[] salt = new byte[SaltSize];
+            Array.Copy(hashBytes, 0, salt, 0, SaltSize);
+            byte[] hash;
+            using (var pbkdf2 = new Rfc2898DeriveBytes(password ?? "", salt, int.Parse(parts[2])))
+            {
+                hash = pbkdf2.GetBytes(HashSize);
+            }
+            int diff = 0;
+            for (int i = 0; i < HashSize; i++)
+            {
+                diff |= hashBytes[SaltSize + i] ^ hash[i];
+            }
+            return diff == 0;
+        }
     }
 }
