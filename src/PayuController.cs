@@ -77,8 +77,8 @@ namespace BELVONIA.Api.WebControllers
                 Category = customer.Category
             };
             PdfConvertData(senrec);
-            string base64Pdf = db.PdfDocDetails.Where(c => c.TransactionId == senrec.TransactionId).Select(c => c.BlobLink).FirstOrDefault();
-            byte[] bytebase64 = Convert.FromBase64String(db.PdfDocDetails.Where(c => c.TransactionId == senrec.TransactionId).Select(c => c.PdfByte).FirstOrDefault());
+            string base64Pdf = db.PdfDocDetails.Where(c => c.TransactionId == senrec.TransactionId).OrderByDescending(c => c.Id).Select(c => c.BlobLink).FirstOrDefault();
+            byte[] bytebase64 = Convert.FromBase64String(db.PdfDocDetails.Where(c => c.TransactionId == senrec.TransactionId).OrderByDescending(c => c.Id).Select(c => c.PdfByte).FirstOrDefault());
 
             SendMailReceipt(customer.TransactionId, customer.UserName, customer.Dateofpayment, customer.Email, customer.Ammount, customer.Category, bytebase64);
             SendMailReceiptformanager(customer.TransactionId, customer.UserName, customer.Dateofpayment, customer.Email, customer.Ammount, customer.Category, bytebase64);
@@ -95,6 +95,7 @@ namespace BELVONIA.Api.WebControllers
             PdfDocument pdfDocument = new PdfDocument();
 
             pdfDocument.Info.Title = "Receipt PDF";
+        [NonAction]
             PdfPage pdfpage = pdfDocument.AddPage();
 
             string stringdata = "__________________________________________________________________________________________";
@@ -164,7 +165,7 @@ namespace BELVONIA.Api.WebControllers
             string cin = GetTransCin(senrec.TransactionId);
             string ainput = GetTransaddress(senrec.TransactionId);
             string pinnumber = GetTranspincode(senrec.TransactionId);
-            string name = "DortarioReceipt";
+            string name = "DortarioReceipt" + trans;
 
 
 
@@ -291,6 +292,7 @@ namespace BELVONIA.Api.WebControllers
             PdfDocument pdfDocument = new PdfDocument();
 
             pdfDocument.Info.Title = "Receipt PDF";
+        [NonAction]
             PdfPage pdfpage = pdfDocument.AddPage();
 
             string stringdata = "__________________________________________________________________________________________";
@@ -343,7 +345,7 @@ namespace BELVONIA.Api.WebControllers
             string cin = GetTransCin(senrec.TransactionId);
             string ainput = GetTransaddress(senrec.TransactionId);
             string pinnumber = GetTranspincode(senrec.TransactionId);
-            string name = "Dortario";
+            string name = "Dortario" + trans;
             graph.DrawString("1. Service / Program : "+ serv, timesRomanFont3, XBrushes.Black, new XRect(20, 200, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
             graph.DrawString("2. Date :"+ datofser, timesRomanFont3, XBrushes.Black, new XRect(20, 230, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
             graph.DrawString("3. Duration of Program :"+ duroff, timesRomanFont3, XBrushes.Black, new XRect(20, 260, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);

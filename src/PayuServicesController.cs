@@ -80,9 +80,9 @@ namespace BELVONIA.Api.WebControllers
 
             var conpdf=PdfConvertDataService(senrec);
            
-            var list = db.PdfDocDetails.Where(c => c.TransactionId == senrec.TransactionId).Select(c => c.BlobLink).FirstOrDefault();
+            var list = db.PdfDocDetails.Where(c => c.TransactionId == senrec.TransactionId).OrderByDescending(c => c.Id).Select(c => c.BlobLink).FirstOrDefault();
            
-            var listage = db.PdfDocDetails.Where(c => c.TransactionId == senrec.TransactionId).Select(c => c.PdfByte).FirstOrDefault();
+            var listage = db.PdfDocDetails.Where(c => c.TransactionId == senrec.TransactionId).OrderByDescending(c => c.Id).Select(c => c.PdfByte).FirstOrDefault();
            
             var bytar = Convert.FromBase64String(listage);
            
@@ -100,6 +100,7 @@ namespace BELVONIA.Api.WebControllers
             int inc = 0; int inc1 = 0;
             
 
+        [NonAction]
             PdfDocument doc = new PdfDocument();
             doc.Info.Title = "Receipt PDF";
             PdfPage page = doc.AddPage();
@@ -148,7 +149,7 @@ namespace BELVONIA.Api.WebControllers
             string transaddress= GetTransaddress(senrec.TransactionId);
             string transpincode= GetTranspincode(senrec.TransactionId);
 
-            string filename = "Dortario";
+            string filename = "Dortario" + tranId;
             gfx.DrawString("1. Service / Program : " + service, fontBold4, XBrushes.Black, new XRect(20, 200, page.Width.Point, page.Height.Point), XStringFormats.TopLeft);
             gfx.DrawString("2. Date :" + dateofservice, fontBold4, XBrushes.Black, new XRect(20, 230, page.Width.Point, page.Height.Point), XStringFormats.TopLeft);
             gfx.DrawString("3. Duration of Program :" + servicedateofservice, fontBold4, XBrushes.Black, new XRect(20, 260, page.Width.Point, page.Height.Point), XStringFormats.TopLeft);

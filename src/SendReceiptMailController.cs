@@ -41,9 +41,9 @@ namespace BELVONIA.Api.WebControllers
             try
             {         
                 PdfConvertData(Receiptdetails);
-                var blobLink = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId)
+                var blobLink = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId).OrderByDescending(c => c.Id)
                   .Select(c => c.BlobLink).FirstOrDefault();    
-                var PdfBy = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId)
+                var PdfBy = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId).OrderByDescending(c => c.Id)
                   .Select(c => c.PdfByte).FirstOrDefault();
                 byte[] pdfbyte = Convert.FromBase64String(PdfBy);  
                 SendMailReceipt(regdetails.TransactionId, regdetails.UserName, regdetails.Dateofpayment, regdetails.Email,
@@ -81,9 +81,9 @@ namespace BELVONIA.Api.WebControllers
             try
             {
                 PdfConvertData(Receiptdetails);
-                var blobLink = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId)
+                var blobLink = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId).OrderByDescending(c => c.Id)
                   .Select(c => c.BlobLink).FirstOrDefault();
-                var PdfBy = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId)
+                var PdfBy = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId).OrderByDescending(c => c.Id)
                   .Select(c => c.PdfByte).FirstOrDefault();
                 byte[] pdfbyte = Convert.FromBase64String(PdfBy);
                 SendMailReceipt(regdetails.TransactionId, regdetails.UserName, regdetails.Dateofpayment, regdetails.Email,
@@ -118,9 +118,9 @@ namespace BELVONIA.Api.WebControllers
             try
             {
                 PdfConvertData(Receiptdetails);
-                var blobLink = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId)
+                var blobLink = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId).OrderByDescending(c => c.Id)
                   .Select(c => c.BlobLink).FirstOrDefault();
-                var PdfBy = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId)
+                var PdfBy = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId).OrderByDescending(c => c.Id)
                   .Select(c => c.PdfByte).FirstOrDefault();
                 byte[] pdfbyte = Convert.FromBase64String(PdfBy);
                 SendMailReceiptformanager(regdetails.TransactionId, regdetails.UserName, regdetails.Dateofpayment, regdetails.Email,
@@ -148,6 +148,7 @@ namespace BELVONIA.Api.WebControllers
         PdfSharp.Pdf.PdfDocument document = new PdfSharp.Pdf.PdfDocument();
 
             document.Info.Title = "Receipt PDF";
+        [NonAction]
 
             // Create an empty page
             PdfSharp.Pdf.PdfPage page = document.AddPage();
@@ -230,7 +231,7 @@ PdfSharp.Drawing.XStringFormats.TopLeft);
             string address = GetTransaddress(senrec.TransactionId);
             string pincode = GetTranspincode(senrec.TransactionId);
 
-            string fileName = "DortarioReceipt";
+            string fileName = "DortarioReceipt" + ServiceName;
 
             List<string> serviceparam = new List<string>();
 

@@ -85,9 +85,20 @@ namespace BELVONIA.Api.Tests
 
             string blob = Sql("SELECT BlobLink FROM PdfDocDetail WHERE TransactionId = '" + transaction + "'");
             Assert.StartsWith("%PDF", Encoding.ASCII.GetString(Download(blob)));
-            Assert.Equal("Donor|1", Sql("SELECT UserName, IsPaid FROM PdfDocDetail WHERE TransactionId = '" + transaction + "'"));
+            Assert.Equal("Donor|1|DortarioReceipt" + transaction + ".pdf", Sql("SELECT UserName, IsPaid, PDFName FROM PdfDocDetail WHERE TransactionId = '" + transaction + "'"));
             AssertMailedWithPdf(transaction, email);
             AssertMailedWithPdf(transaction, "manager@trust.example");
+        }
+
+        [Fact]
+        public void ReceiptPdfIsMadeOnlyThroughTheMailActions()
+        {
+            string transaction = PaidDonation(Unique("n") + "@site.example", "2026-12-10 11:00:00");
+            foreach (string action in new[] { "Payu/PdfConvertData", "Payu/PdfConvertDataService", "PayuServices/PdfConvertDataService", "SendReceiptMail/PdfConvertData" })
+            {
+                Assert.Throws<System.Net.Http.HttpRequestException>(() => PostJson(action, new { TransactionId = transaction }));
+            }
+            Assert.Equal("0", Sql("SELECT COUNT(*) FROM PdfDocDetail WHERE TransactionId = '" + transaction + "'"));
         }
 
         [Fact]
@@ -115,6 +126,7 @@ namespace BELVONIA.Api.Tests
             GetJson("PayuServices/GetMailServicePdf?id=" + transaction);
             AssertMailedWithPdf(transaction, email);
             Assert.StartsWith("%PDF", Encoding.ASCII.GetString(Download(Sql("SELECT BlobLink FROM PdfDocDetail WHERE TransactionId = '" + transaction + "'"))));
+            Assert.Equal("Dortario" + transaction + ".pdf", Sql("SELECT PDFName FROM PdfDocDetail WHERE TransactionId = '" + transaction + "'"));
         }
 
         [Fact]
@@ -148,6 +160,7 @@ namespace BELVONIA.Api.Tests
 
             Get("SendReceiptMail/SendMailtoUser/" + id);
             AssertMailedWithPdf(transaction, email);
+            Assert.Equal("DortarioReceipt" + transaction + ".pdf", Sql("SELECT PDFName FROM PdfDocDetail WHERE TransactionId = '" + transaction + "'"));
             Assert.DoesNotContain(Mails(transaction), m => m.Contains("To: manager@"));
 
             Get("SendReceiptMail/SendMailtoManager/" + id);
