@@ -69,7 +69,7 @@ namespace BELVONIA.Api.WebControllers
                             {
                                 await blobClientone.DownloadToAsync(ms);
                                 byteone = ms.ToArray();                                                                   
-                                filePathone = @"C:\excelfiledata.xlxs";
+                                filePathone = Path.Combine(sPath, blobNameone);
                                 File.WriteAllBytes(filePathone, byteone);
                                
                             }
@@ -161,7 +161,7 @@ namespace BELVONIA.Api.WebControllers
                 string devoteecalendarday = httpRequest["Calendarday"];
 
 
-                var checkdata = db.Devotees_List.Where(c => c.Email == devoteeemail && c.IsDevotees == true ).FirstOrDefault();
+                var checkdata = string.IsNullOrEmpty(devoteeemail) ? null : db.Devotees_List.Where(c => c.Email == devoteeemail && c.IsDevotees == true ).FirstOrDefault();
                 if (checkdata == null)
                 {
                     if (devoteecalendar !="")
@@ -359,7 +359,7 @@ namespace BELVONIA.Api.WebControllers
             }
             catch (Exception ex)
             {
-                return Ok("1");
+                return Ok("0");
             }
         }
 
@@ -401,6 +401,11 @@ namespace BELVONIA.Api.WebControllers
             string sPath = "";
             sPath = System.Web.Hosting.HostingEnvironment.MapPath("~/locker/");
             System.Web.HttpFileCollection hfc = System.Web.HttpContext.Current.Request.Files;
+            // Each mail carries its document: without one nothing is sent.
+            if (hfc.Count == 0)
+            {
+                return BadRequest("No document attached");
+            }
 
             for (int iCnt = 0; iCnt <= hfc.Count - 1; iCnt++)
             {

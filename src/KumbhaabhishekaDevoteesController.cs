@@ -199,7 +199,6 @@ namespace BELVONIA.Api.WebControllers
                     checkdata.ReceiptNumber = receiptnumber;
                     checkdata.PrasadaSentID = prasadasentID;
                     checkdata.PrasadaSentName = prasadasent;
-                    checkdata.CreatedOn = DateTime.Now;
                     checkdata.EditedOn = DateTime.Now;
                     checkdata.Amount = amountint;
 

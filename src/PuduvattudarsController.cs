@@ -36,7 +36,7 @@ namespace BELVONIA.Api.WebControllers
                 var sortedListdata = new List<PuduvattudarsList>();
                 var httpRequest = HttpContext.Current.Request;
                 string monthID = httpRequest["MonthID"];
-                var puduvattudarsdata = db.Devotees_List.Where(c => c.Month == monthID).ToList();
+                var puduvattudarsdata = db.Devotees_List.Where(c => c.Month == monthID && c.IsPuduvattudars == true).ToList();
                 if (puduvattudarsdata != null)
                 {
                     int intday = 0;
@@ -96,7 +96,7 @@ namespace BELVONIA.Api.WebControllers
                 var httpRequest = HttpContext.Current.Request;
                 string monthID = httpRequest["MonthID"];
                 string yearID = httpRequest["YearID"];
-                var puduvattudarsdata = db.Devotees_List.Where(c => c.Month == monthID && c.Year== yearID).ToList();
+                var puduvattudarsdata = db.Devotees_List.Where(c => c.Month == monthID && c.Year== yearID && c.IsPuduvattudars == true).ToList();
                 if (puduvattudarsdata != null )
                 {  
                     return Ok(puduvattudarsdata);
@@ -116,7 +116,7 @@ namespace BELVONIA.Api.WebControllers
             {
                 var httpRequest = HttpContext.Current.Request;
                 string yearID = httpRequest["YearID"];
-                var puduvattudarsdata = db.Devotees_List.Where(c => c.Year == yearID).ToList();
+                var puduvattudarsdata = db.Devotees_List.Where(c => c.Year == yearID && c.IsPuduvattudars == true).ToList();
                 if (puduvattudarsdata != null)
                 {
                     return Ok(puduvattudarsdata);
@@ -322,7 +322,7 @@ namespace BELVONIA.Api.WebControllers
             }
             catch (Exception ex)
             {
-                return Ok("1");
+                return Ok("0");
             }            
         }
 

@@ -219,6 +219,7 @@ namespace BELVONIA.Api.WebControllers
                     devoteedata.Paksha = editdevoteerpaksha;
                     devoteedata.Tithi = editdevoteetithi;
                     devoteedata.Masa = editdevoteemasa;
+                    devoteedata.Day = editdevoteecalendarday;
                     devoteedata.UpdatedOn = addingdatee;
                     await Task.Run(() => db.Entry(devoteedata).State = EntityState.Modified);
                 }

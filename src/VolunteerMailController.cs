@@ -86,6 +86,11 @@ namespace BELVONIA.Api.WebControllers
                 byte[] byteone = null;
                 var doclink = "";
                 System.Web.HttpFileCollection hfc = System.Web.HttpContext.Current.Request.Files;
+                // Each mail carries its document: without one nothing is sent.
+                if (hfc.Count == 0)
+                {
+                    return BadRequest("No document attached");
+                }
                 for (int iCnt = 0; iCnt <= hfc.Count - 1; iCnt++)
                 {
                     System.Web.HttpPostedFile hpf = hfc[iCnt];

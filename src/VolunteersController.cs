@@ -151,7 +151,7 @@ namespace BELVONIA.Api.WebControllers
                     if (hfc.AllKeys[iCnt] == "profileimage")
                     {
                         ProfilePic = doclink;
-                        ProfilePic = hpf.ContentType;
+                        profilePicType = hpf.ContentType;
                     }
                 }
 
@@ -173,9 +173,11 @@ namespace BELVONIA.Api.WebControllers
                     Name = data.Name,
                     Email = data.Email,
                     PhoneNumber = data.PhoneNumber,
-                    Image = doclink,
-                    Country = data.Country,
-                    State = data.State,
+                    Image = ProfilePic,
+                    Country = country,
+                    State = state,
+                    CountryID = data.CountryID,
+                    StateID = data.StateID,
                     Address = data.Address,
                     City = data.City,
                     Pincode = data.Pincode,

@@ -29,6 +29,8 @@ namespace BELVONIA.Api.Tests
             string email = Unique("dev") + "@site.example";
             Assert.Equal("\"1\"", AddDevotee(email));
             Assert.Equal("\"2\"", AddDevotee(email));
+            Assert.Equal("\"1\"", AddDevotee(""));
+            Assert.Equal("\"1\"", AddDevotee(""));
             int id = DevoteeId(email);
             Assert.Equal("Kartika Masa Shukla Paksha Panchami Tithi |12|05|2026|12-05-2026", Sql("SELECT SevaDate, DayDate, Month, Year, FullDate FROM Devotees_List WHERE DevoteesID = " + id));
             Assert.Contains(GetJson("DevoteesList/GetAllDevoteesList"), d => (int)d["DevoteesID"] == id);
@@ -37,6 +39,7 @@ namespace BELVONIA.Api.Tests
             Assert.Equal("Ravi K|01|2027|03-01-2027", Sql("SELECT Name, Month, Year, FullDate FROM Devotees_List WHERE DevoteesID = " + id));
             PostForm("DevoteesList/EditDevotees", new { EditDevoteeID = id.ToString(), EditDevoteeName = "Ravi", EditDevoteeEmail = email, EditDevoteeCalendar = "" });
             Assert.Equal("Ravi|01|", Sql("SELECT Name, Month, FullDate FROM Devotees_List WHERE DevoteesID = " + id));
+            Assert.Equal("\"0\"", PostForm("DevoteesList/EditDevotees", new { EditDevoteeID = "0", EditDevoteeName = "Nobody", EditDevoteeCalendar = "" }));
 
             Assert.Equal("\"1\"", Get("DevoteesList/GetDeleteDevotee/" + id));
             Assert.Equal("\"0\"", Get("DevoteesList/GetDeleteDevotee/" + id));
@@ -86,8 +89,12 @@ namespace BELVONIA.Api.Tests
         public void DevoteesExcelUploadIsFetchedBackFromTheBlobStore()
         {
             string content = Unique("workbook ");
+            string locker = Path.Combine(Root, "src", "locker");
+            string[] before = Directory.GetFiles(locker);
             PostForm("DevoteesList/UploadExcelData", new { }, File("file", "devotees.xlsx", content));
-            Assert.Equal(content, System.IO.File.ReadAllText(Path.Combine(Root, ".run", "C:\\excelfiledata.xlxs")));
+            string saved = Assert.Single(Directory.GetFiles(locker).Except(before));
+            Assert.EndsWith(".xlsx", saved);
+            Assert.Equal(content, System.IO.File.ReadAllText(saved));
         }
 
         static void AddPuduvattudar(string name, string calendar)
@@ -103,10 +110,15 @@ namespace BELVONIA.Api.Tests
             AddPuduvattudar(name + "b", "1901-02-03");
             AddPuduvattudar(name + "c", "1902-02-09");
             AddPuduvattudar(name + "d", "");
+            AddDevotee(Unique("notp") + "@site.example", "1901-02-04");
 
-            Assert.Equal(new[] { name + "b", name + "c", name + "a" }, JToken.Parse(PostForm("Puduvattudars/MonthPuduvatudars", new { MonthID = "02" })).Select(p => (string)p["Name"]).Where(n => n.StartsWith(name)));
-            Assert.Equal(new[] { name + "a", name + "b" }, JToken.Parse(PostForm("Puduvattudars/MonthYearPuduvatudars", new { MonthID = "02", YearID = "1901" })).Select(p => (string)p["Name"]).Where(n => n.StartsWith(name)));
-            Assert.Equal(new[] { name + "c" }, JToken.Parse(PostForm("Puduvattudars/YearPuduvatudars", new { YearID = "1902" })).Select(p => (string)p["Name"]).Where(n => n.StartsWith(name)));
+            JToken month = JToken.Parse(PostForm("Puduvattudars/MonthPuduvatudars", new { MonthID = "02" }));
+            JToken monthYear = JToken.Parse(PostForm("Puduvattudars/MonthYearPuduvatudars", new { MonthID = "02", YearID = "1901" }));
+            JToken year = JToken.Parse(PostForm("Puduvattudars/YearPuduvatudars", new { YearID = "1902" }));
+            Assert.Equal(new[] { name + "b", name + "c", name + "a" }, month.Select(p => (string)p["Name"]).Where(n => n.StartsWith(name)));
+            Assert.Equal(new[] { name + "a", name + "b" }, monthYear.Select(p => (string)p["Name"]).Where(n => n.StartsWith(name)));
+            Assert.Equal(new[] { name + "c" }, year.Select(p => (string)p["Name"]).Where(n => n.StartsWith(name)));
+            Assert.All(month.Concat(monthYear).Concat(year), p => Assert.True((bool?)p["IsPuduvattudars"] == true));
             Assert.Equal(4, GetJson("Puduvattudars/GetAllPuduvattudarsList").Count(p => ((string)p["Name"]).StartsWith(name)));
             Assert.DoesNotContain(GetJson("DevoteesList/GetAllDevoteesList"), p => ((string)p["Name"]).StartsWith(name));
             Assert.Equal(Sql("SELECT COUNT(*) FROM Month"), GetJson("Puduvattudars/GetMonth").Count().ToString());
@@ -122,6 +134,7 @@ namespace BELVONIA.Api.Tests
             Assert.Equal("Homa|Chaitra Masa Shukla Paksha Prathama Tithi |02-01-2027", Sql("SELECT SevaType, SevaDate, FullDate FROM Devotees_List WHERE DevoteesID = " + id));
             PostForm("Puduvattudars/EditPuduvattudar", new { EditPuduvattudarID = id, EditPuduvattudarName = name, EditPuduvattudarSeva = "Seva", EditPuduvattudarCalendar = "" });
             Assert.Equal("Seva|02-01-2027", Sql("SELECT SevaType, FullDate FROM Devotees_List WHERE DevoteesID = " + id));
+            Assert.Equal("\"0\"", PostForm("Puduvattudars/EditPuduvattudar", new { EditPuduvattudarID = "0", EditPuduvattudarName = name, EditPuduvattudarCalendar = "" }));
 
             Assert.Equal("\"1\"", Get("Puduvattudars/GetDeletePuduvattudar/" + id));
             Assert.Equal("\"0\"", Get("Puduvattudars/GetDeletePuduvattudar/" + id));
@@ -153,8 +166,9 @@ namespace BELVONIA.Api.Tests
             Assert.Equal("15-08-2026|Ashwini|3|500", string.Join("|", new[] { "Sevaday", "NakshatraName", "NakshatraID", "Amount" }.Select(k => (string)row[k])));
             string id = (string)row["KumbhaabhishekaID"];
 
+            string created = Sql("SELECT CreatedOn FROM KumbhaabhishekaDevotee WHERE KumbhaabhishekaID = " + id);
             Assert.Equal("\"1\"", PostForm("KumbhaabhishekaDevotees/UpdateDevotees", new { DevoteeUpdateID = id, DevoteeName = name + "u", Amount = "600", SevaDay = "2026-08-16" }));
-            Assert.Equal(name + "u|600|16-08-2026", Sql("SELECT DevoteeName, Amount, Sevaday FROM KumbhaabhishekaDevotee WHERE KumbhaabhishekaID = " + id));
+            Assert.Equal(name + "u|600|16-08-2026|" + created, Sql("SELECT DevoteeName, Amount, Sevaday, CreatedOn FROM KumbhaabhishekaDevotee WHERE KumbhaabhishekaID = " + id));
             Assert.Equal("\"2\"", PostForm("KumbhaabhishekaDevotees/UpdateDevotees", new { DevoteeUpdateID = "0", SevaDay = "2026-08-16" }));
 
             Assert.Equal("\"1\"", PostForm("KumbhaabhishekaDevotees/DeleteDevotees", new { DevoteeDeleteID = id }));
@@ -170,9 +184,14 @@ namespace BELVONIA.Api.Tests
         public void VolunteerRegistersOncePerEmailIsUpdatedWithPlaceNamesAndDeleted()
         {
             string email = Unique("vol") + "@site.example";
-            Assert.Equal("\"1\"", RegisterVolunteer(email, File("profileimage", "me.png", "volunteer photo")));
+            string state = Unique("VState"), country = Unique("VCountry");
+            Sql("INSERT INTO C_State(StateName) VALUES('" + state + "'); INSERT INTO C_Country(CntName) VALUES('" + country + "');");
+            string ids = Sql("SELECT StateID FROM C_State WHERE StateName = '" + state + "'") + "|" + Sql("SELECT CntID FROM C_Country WHERE CntName = '" + country + "'");
+            var registration = new JObject { ["Name"] = "Vol", ["Email"] = email, ["City"] = "Mysuru", ["StateID"] = int.Parse(ids.Split('|')[0]), ["CountryID"] = int.Parse(ids.Split('|')[1]) };
+            Assert.Equal("\"1\"", PostForm("Volunteers/PostVolunteerRegistrationAngular", new { credentials = registration.ToString() }, File("profileimage", "me.png", "volunteer photo")));
             Assert.Equal("\"0\"", RegisterVolunteer(email));
             int id = int.Parse(Sql("SELECT ID FROM VolunteerRegistration WHERE Email = '" + email + "'"));
+            Assert.Equal(state + "|" + country + "|" + ids, Sql("SELECT State, Country, StateID, CountryID FROM VolunteerRegistration WHERE ID = " + id));
             Assert.Equal("volunteer photo", Encoding.UTF8.GetString(Download(Sql("SELECT Image FROM VolunteerRegistration WHERE ID = " + id))));
             Assert.Contains(GetJson("Volunteers/GetVolunteers"), v => (int)v["ID"] == id && (string)v["City"] == "Mysuru");
 
@@ -200,6 +219,9 @@ namespace BELVONIA.Api.Tests
             Assert.Contains("filename=plan.pdf", Assert.Single(Mails(subject), m => m.Contains("To: " + email)));
             Assert.All(Mails(subject), m => Assert.Contains("@", m.Split('\n').First(l => l.StartsWith("To: "))));
             Assert.Equal(Sql("SELECT MAX(Id) FROM VolunteerMailDocument"), Sql("SELECT MailDocumentID FROM VolunteerMail WHERE MailSubject = '" + subject + "' AND ToVolunteer = '" + email + "'"));
+
+            Assert.Throws<System.Net.Http.HttpRequestException>(() => PostForm("VolunteerMail/MailToVolunteer", new { AllUserOption = "true", IndividualOption = "false", Subject = Unique("Bare"), Message = "Hi" }));
+            Assert.Throws<System.Net.Http.HttpRequestException>(() => PostForm("DevoteesList/MailToDevotees", new { AllUserOption = "true", IndividualOption = "false", Subject = Unique("Bare"), Message = "Hi" }));
 
             string one = Unique("One");
             string id = Sql("SELECT ID FROM VolunteerRegistration WHERE Email = '" + email + "'");
