@@ -46,11 +46,11 @@ namespace BELVONIA.Api.WebControllers
                             {
                                 FileData.SaveAs(filePath);
                                 Console.WriteLine($"File saved at: {filePath}");
-                                returnstatement = "Error while Uploading";
                             }
                             catch (Exception ex)
                             {
                                 Console.WriteLine($"Error saving file: {ex.Message}");
+                                returnstatement = "Error while Uploading";
                                 break;
                             }
 

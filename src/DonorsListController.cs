@@ -108,7 +108,7 @@ namespace BELVONIA.Api.WebControllers
                 if (dat != null)
                 {
                     dat.MonthName = donorsmonth;
-                    dat.BlobLink = doclink;
+                    dat.BlobLink = doclink == "" ? dat.BlobLink : doclink;
                     await Task.Run(() => db.Entry(dat).State = System.Data.Entity.EntityState.Modified);
                     await db.SaveChangesAsync();
                 }

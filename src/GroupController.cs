@@ -101,7 +101,7 @@ namespace BELVONIA.Api.WebControllers
                     {
                         ProfilePic = doclink;
 
-                        ProfilePic = hpf.ContentType;
+                        profilePicType = hpf.ContentType;
 
                     }
                 }
@@ -113,7 +113,7 @@ namespace BELVONIA.Api.WebControllers
             if (oldid != null)
             {
                 groupidd = data.GroupID;
-                groupsubstring = data.GroupName.Substring(0, 4);
+                groupsubstring = data.GroupName.Substring(0, Math.Min(4, data.GroupName.Length));
                 userid = groupidd + groupsubstring;
                 newtotal =Convert.ToInt32(tottalmem)+1;
                 uid = userid + newtotal;
@@ -127,7 +127,7 @@ namespace BELVONIA.Api.WebControllers
             }
             else {
                 groupidd = data.GroupID.ToString();
-                groupsubstring = data.GroupName.Substring(0, 4).ToString();
+                groupsubstring = data.GroupName.Substring(0, Math.Min(4, data.GroupName.Length)).ToString();
                 userid = groupidd + groupsubstring;
                 uid = userid + "1";
                 newtotal =Convert.ToInt32(tottalmem)+ 1;
@@ -145,7 +145,7 @@ namespace BELVONIA.Api.WebControllers
                     GroupName= data.GroupName,
                     MemberName =data.MemberName,
                     PhoneNumber = data.PhoneNumber,
-                    MemberImage = doclink,
+                    MemberImage = ProfilePic,
                     Pincode = data.Pincode,
                     Email = data.Email,
                  Address = data.Address,

@@ -59,7 +59,7 @@ namespace BELVONIA.Api.WebControllers
 
         public int GenerateOrderId()
         {
-            int maxID = db.Donations.Max(c => (int?)c.DonationId) ?? 0;
+            int maxID = (db.Donations.Max(c => (int?)c.DonationId) ?? 0) + 1;
             return maxID;
         }
 

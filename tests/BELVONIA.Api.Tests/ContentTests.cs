@@ -22,6 +22,8 @@ namespace BELVONIA.Api.Tests
             Assert.Equal(new[] { group + "Anna1", group + "Anna2" }, members.Select(m => (string)m["MemberID"]));
             Assert.Equal("image of ravi", Encoding.UTF8.GetString(Download((string)members[0]["MemberImage"])));
             Assert.Equal("2", Sql("SELECT TotalMembers FROM GroupMembersDetail WHERE MemberID = '" + group + "Anna1'"));
+            Assert.Equal("\"1\"", PostForm("Group/PostGroupMembersAngular", new { credentials = new JObject { ["GroupID"] = group + "s", ["GroupName"] = "Om", ["MemberName"] = "Uma" }.ToString() }));
+            Assert.Equal(group + "sOm1", (string)GetJson("Group/GetGroupMemberData/" + group + "s")[0]["MemberID"]);
         }
 
         [Fact]

@@ -113,7 +113,7 @@ namespace BELVONIA.Api.Tests
                 Address = "Mysuru", PhoneNumber = "98", Email = email, RoomsNeeded = "1",
                 PersonsDataList = new[] { new { PersonName = "Asha", PersonGothra = "G1", PersonNakshathra = "Ashwini", PersonRashi = "Mesha" }, new { PersonName = "Bala", PersonGothra = "G2", PersonNakshathra = "Bharani", PersonRashi = "Vrishabha" } }
             }));
-            Assert.Matches("^BOOK(ID)?[0-9]{4}$", booking);
+            Assert.Matches("^BOOK(ID)?[0-9A-F]{12}$", booking);
             Assert.Equal("2", Sql("SELECT COUNT(*) FROM BookService WHERE ServiceBookingID = '" + booking + "' AND Email = '" + email + "'"));
             Assert.Equal("Homa", (string)GetJson("Service/GetServiceDetailsforPayment?id=" + booking)["ServiceName"]);
 
@@ -196,6 +196,9 @@ namespace BELVONIA.Api.Tests
             string other = Unique("Other");
             Assert.Equal("\"Error while Uploading\"", PostForm("DonationEntry/UploadExcelData", new { }, Tuple.Create("file", other + ".xlsx", Workbook("Donors", other))));
             Assert.Equal("\"Uploading not supported\"", PostForm("DonationEntry/UploadExcelData", new { }, File("file", other + ".csv", "a,b")));
+            string blocked = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Root, "src", "Excel", other + ".xlsx")).FullName;
+            Assert.Equal("\"Error while Uploading\"", PostForm("DonationEntry/UploadExcelData", new { }, Tuple.Create("file", other + ".xlsx", Workbook("Sheet1", other))));
+            System.IO.Directory.Delete(blocked);
             Assert.DoesNotContain(GetJson("DonationEntry/GetDonationDetails"), e => (string)e["DonorName"] == other);
         }
 
@@ -224,6 +227,8 @@ namespace BELVONIA.Api.Tests
             list = GetJson("DonorsList/GetMonthlyDonorsLists").Single(l => (int)l["ID"] == id);
             Assert.Equal(month + "j", (string)list["MonthName"]);
             Assert.Equal("%PDF june donors", Encoding.UTF8.GetString(Download((string)list["BlobLink"])));
+            PostForm("DonorsList/UpdateDonosList", new { EditMonthName = month + "k", EditMonthID = id.ToString() });
+            Assert.Equal("%PDF june donors", Encoding.UTF8.GetString(Download((string)GetJson("DonorsList/GetMonthlyDonorsLists").Single(l => (int)l["ID"] == id)["BlobLink"])));
 
             Get("DonorsList/GetDeleteDonorListData/" + id);
             Assert.DoesNotContain(GetJson("DonorsList/GetMonthlyDonorsLists"), l => (int)l["ID"] == id);

@@ -7,17 +7,15 @@ namespace BELVONIA.Api.Classes
     {
         public static string GenerateId(string shortcode)
         {
-            Random r = new Random();
-            int d = r.Next(1000, 9999);
+            string d = Guid.NewGuid().ToString("N").Substring(0, 12).ToUpper();
             string Transid = shortcode + d;
             return Transid;
         }
         public static string GenerateTransid(string prefix1, string deviceID)
         {
             string type = prefix1;
-            string strSubSet = deviceID.Substring(0, 6);
-            Random r = new Random();
-            int d = r.Next(1000, 9999);
+            string strSubSet = deviceID.Substring(0, Math.Min(6, deviceID.Length));
+            string d = Guid.NewGuid().ToString("N").Substring(0, 12).ToUpper();
             string Transid = type + "_" + "SER" + "_" + d + strSubSet;
             return Transid;
         }
