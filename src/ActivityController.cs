@@ -16,6 +16,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetDeleteActivityData([FromUri(Name = "id")] int id)
         {
             var category1 = db.C_Activity.Find(id);
+            if (category1 == null)
+            {
+                return Ok("failure");
+            }
             db.C_Activity.Remove(category1);
             db.SaveChanges();
             return Ok("success");

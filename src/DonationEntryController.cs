@@ -208,6 +208,10 @@ namespace BELVONIA.Api.WebControllers
             try
             {
                 BELVONIA.Dal.DataModel.DonationEntry donor = (from c in db.DonationEntries where c.Id== updateID select c).FirstOrDefault();
+                if (donor == null)
+                {
+                    return Ok("failure");
+                }
                 db.DonationEntries.Remove(donor);
                 db.SaveChanges();
 

@@ -29,6 +29,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetDeleteDonorListData([FromUri(Name = "id")] int id)
         {
             MonthlyDonorsList det = db.MonthlyDonorsLists.Where(c => c.ID == id).FirstOrDefault();
+            if (det == null)
+            {
+                return Ok("failure");
+            }
             db.MonthlyDonorsLists.Remove(det);
             db.SaveChanges();
 

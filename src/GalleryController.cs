@@ -128,6 +128,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetDeleteImage([FromUri(Name = "id")] int id)
         {
             C_Images Image = db.C_Images.Find(id);
+            if (Image == null)
+            {
+                return Ok("failure");
+            }
             db.C_Images.Remove(Image);
             db.SaveChanges();
 

@@ -30,6 +30,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetDeleteGroupData([FromUri(Name = "id")] int id)
         {
             C_Groupcreation tblcategory = db.C_Groupcreation.Find(id);
+            if (tblcategory == null)
+            {
+                return Ok("failure");
+            }
             db.C_Groupcreation.Remove(tblcategory);
             db.SaveChanges();
 
@@ -40,6 +44,10 @@ namespace BELVONIA.Api.WebControllers
         {
           
             var x = db.C_Groupcreation.Where(c => c.CommitteeID == activity.CommitteeID).FirstOrDefault();
+            if (x == null)
+            {
+                return Ok("failure");
+            }
            
             x.CommitteeID = activity.CommitteeID;           
             x.ActivityID = activity.ActivityID;

@@ -22,6 +22,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult UpdateImageUploadCategory(ImageUploadCategory aa)
         {
             var x = db.ImageUploadCategories.Where(c => c.ImageCategoryID == aa.ImageCategoryID).FirstOrDefault();
+            if (x == null)
+            {
+                return Ok("failure");
+            }
 
             x.ImageCategoryName = aa.ImageCategoryName;
             db.Entry(x).State = System.Data.Entity.EntityState.Modified;

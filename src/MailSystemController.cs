@@ -80,6 +80,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetDeleteMailData([FromUri(Name = "id")] int id)
         {
             Mail_Master cva = db.Mail_Master.Where(c => c.MailID == id).FirstOrDefault();
+            if (cva == null)
+            {
+                return Ok("failure");
+            }
             cva.DeletedOn = DateTime.Now;
             cva.IsDeleted = true;
             db.Entry(cva).State = System.Data.Entity.EntityState.Modified;

@@ -29,6 +29,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult UpdateMonthAngular(Month ctegory)
         {
             var caste = db.Months.Where(c => c.ID == ctegory.ID).FirstOrDefault();
+            if (caste == null)
+            {
+                return Ok("failure");
+            }
             DateTime italyTime = DateTime.UtcNow;
             TimeZoneInfo targetZone = TimeZoneInfo.FindSystemTimeZoneById("India Standard Time");
             DateTime indianTime = TimeZoneInfo.ConvertTimeFromUtc(italyTime, targetZone);
@@ -65,6 +69,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetMonthDataDelete([FromUri(Name = "id")] int id)
         {
             Month adhaar = db.Months.Find(id);
+            if (adhaar == null)
+            {
+                return Ok("failure");
+            }
             db.Months.Remove(adhaar);
             db.SaveChanges();
             return Ok("success");

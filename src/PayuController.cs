@@ -29,6 +29,10 @@ namespace BELVONIA.Api.WebControllers
         {
             int oid = data.PaymentID;
             Donation pc = db.Donations.Where(c => c.DonationId == oid).FirstOrDefault();
+            if (pc == null)
+            {
+                return NotFound();
+            }
 
             PayUPaymentVM dr = new PayUPaymentVM
             {
@@ -66,6 +70,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetMailPdf([FromUri(Name = "id")] string id)
         {
             OnlineDonation customer = db.OnlineDonations.Where(c => c.TransactionId == id).FirstOrDefault();
+            if (customer == null)
+            {
+                return NotFound();
+            }
 
             SendReceipt senrec = new SendReceipt
             {
@@ -87,6 +95,7 @@ namespace BELVONIA.Api.WebControllers
             return Ok(senrec);
         }
 
+        [NonAction]
         public PdfDetails PdfConvertData(SendReceipt senrec)
         {
             int salaryyhike = 0;
@@ -95,7 +104,6 @@ namespace BELVONIA.Api.WebControllers
             PdfDocument pdfDocument = new PdfDocument();
 
             pdfDocument.Info.Title = "Receipt PDF";
-        [NonAction]
             PdfPage pdfpage = pdfDocument.AddPage();
 
             string stringdata = "__________________________________________________________________________________________";
@@ -284,6 +292,7 @@ namespace BELVONIA.Api.WebControllers
 
         }
 
+        [NonAction]
         public PdfDetails PdfConvertDataService(SendReceipt senrec)
         {
             int salaryyhike = 70;
@@ -292,7 +301,6 @@ namespace BELVONIA.Api.WebControllers
             PdfDocument pdfDocument = new PdfDocument();
 
             pdfDocument.Info.Title = "Receipt PDF";
-        [NonAction]
             PdfPage pdfpage = pdfDocument.AddPage();
 
             string stringdata = "__________________________________________________________________________________________";

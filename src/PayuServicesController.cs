@@ -25,6 +25,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetOrderDetailsforServicePayment([FromUri(Name = "id")] string id)
         {
             var donation = db.Donations.Where(c => c.ServiceDonationId == id).FirstOrDefault();
+            if (donation == null)
+            {
+                return NotFound();
+            }
 
 
             var odvm = new PayUPaymentVM
@@ -66,6 +70,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetMailServicePdf([FromUri(Name = "id")] string id)
         {
             var sendmail=db.OnlineDonations.Where(c=>c.TransactionId==id).FirstOrDefault();
+            if (sendmail == null)
+            {
+                return NotFound();
+            }
 
             var senrec = new SendReceipt
             {
@@ -92,6 +100,7 @@ namespace BELVONIA.Api.WebControllers
         }
 
         #region PdfConvertDataService
+        [NonAction]
         public PdfDetails PdfConvertDataService(SendReceipt senrec)
         {
 
@@ -100,7 +109,6 @@ namespace BELVONIA.Api.WebControllers
             int inc = 0; int inc1 = 0;
             
 
-        [NonAction]
             PdfDocument doc = new PdfDocument();
             doc.Info.Title = "Receipt PDF";
             PdfPage page = doc.AddPage();

@@ -29,6 +29,10 @@ namespace BELVONIA.Api.WebControllers
         {
             var regdetails = db.OnlineDonations.Where(
                     c => c.Id == id).FirstOrDefault();
+            if (regdetails == null)
+            {
+                return NotFound();
+            }
             var Receiptdetails = new BELVONIA.Api.ViewModels.SendReceipt()
             {
                 TransactionId = regdetails.TransactionId,
@@ -68,6 +72,10 @@ namespace BELVONIA.Api.WebControllers
         {
             var regdetails = db.OnlineDonations.Where(
                     c => c.Id == id).FirstOrDefault();
+            if (regdetails == null)
+            {
+                return NotFound();
+            }
             var Receiptdetails = new BELVONIA.Api.ViewModels.SendReceipt()
             {
                 TransactionId = regdetails.TransactionId,
@@ -105,6 +113,10 @@ namespace BELVONIA.Api.WebControllers
         {
             var regdetails = db.OnlineDonations.Where(
                     c => c.Id == id).FirstOrDefault();
+            if (regdetails == null)
+            {
+                return NotFound();
+            }
             var Receiptdetails = new BELVONIA.Api.ViewModels.SendReceipt()
             {
                 TransactionId = regdetails.TransactionId,
@@ -136,6 +148,7 @@ namespace BELVONIA.Api.WebControllers
 
 
 
+        [NonAction]
         public PdfDetails PdfConvertData(SendReceipt senrec)
         {
          int y = 0;
@@ -148,7 +161,6 @@ namespace BELVONIA.Api.WebControllers
         PdfSharp.Pdf.PdfDocument document = new PdfSharp.Pdf.PdfDocument();
 
             document.Info.Title = "Receipt PDF";
-        [NonAction]
 
             // Create an empty page
             PdfSharp.Pdf.PdfPage page = document.AddPage();

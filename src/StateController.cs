@@ -20,6 +20,10 @@ namespace BELVONIA.Api.WebControllers
         {
 
             var query = db.C_State.Where(c => c.StateID == state.StateID).FirstOrDefault();
+            if (query == null)
+            {
+                return Ok("failure");
+            }
             query.StateName = state.StateName;
             db.Entry(query).State = System.Data.Entity.EntityState.Modified;
             db.SaveChanges();
@@ -49,6 +53,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetDeleteStateData([FromUri(Name = "id")] int id)
         {
             var obj = db.C_State.Find(id);
+            if (obj == null)
+            {
+                return Ok("failure");
+            }
             db.C_State.Remove(obj);
             db.SaveChanges();
             return Ok("success");

@@ -36,6 +36,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetDeleteSubActivityData([FromUri(Name = "id")] int id)
         {
             var obj = db.C_Subactivity.Find(id);
+            if (obj == null)
+            {
+                return Ok("failure");
+            }
 
             db.C_Subactivity.Remove(obj);
             db.SaveChanges();

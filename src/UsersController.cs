@@ -56,6 +56,10 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetDeleteUserData([FromUri(Name = "id")] int id)
         {
             A_U_Management usermgmt = db.A_U_Management.Find(id);
+            if (usermgmt == null)
+            {
+                return Ok("failure");
+            }
             db.A_U_Management.Remove(usermgmt);
             db.SaveChanges();
             return Ok("success");

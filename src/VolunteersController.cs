@@ -113,6 +113,10 @@ namespace BELVONIA.Api.WebControllers
         {
 
             VolunteerRegistration vo = db.VolunteerRegistrations.Find(id);
+            if (vo == null)
+            {
+                return Ok("failure");
+            }
             db.VolunteerRegistrations.Remove(vo);
             db.SaveChanges();
             return Ok("success");

@@ -31,6 +31,10 @@ namespace BELVONIA.Api.WebControllers
         {
 
             YearMaster yeard = db.YearMasters.Where(c => c.Id == ctegory.Id).FirstOrDefault();
+            if (yeard == null)
+            {
+                return Ok("failure");
+            }
             DateTime utcDate = DateTime.UtcNow;
             TimeZoneInfo istZone = TimeZoneInfo.FindSystemTimeZoneById("India Standard Time");
             DateTime istDate = TimeZoneInfo.ConvertTimeFromUtc(utcDate, istZone);
@@ -74,6 +78,10 @@ namespace BELVONIA.Api.WebControllers
         {
 
             YearMaster category = db.YearMasters.Find(id);
+            if (category == null)
+            {
+                return Ok("failure");
+            }
             db.YearMasters.Remove(category);
             db.SaveChanges();
             return Ok("success");

@@ -74,6 +74,8 @@ namespace BELVONIA.Api.Tests
 
             PostJson("Year/PostYearAngular", new { Year = "2031" });
             Assert.Equal("2031", (string)GetJson("Year/GetYearNameAngular/" + Sql("SELECT MAX(Id) FROM YearMaster")));
+            Assert.Equal("\"failure\"", PostJson("Year/UpdateYearAngular", new { Id = -1, Year = "2032" }));
+            Assert.Equal("\"failure\"", Get("Year/GetYearCategoryData/-1"));
         }
     }
 }
