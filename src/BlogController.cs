@@ -25,7 +25,7 @@ namespace BELVONIA.Api.WebControllers
             return Ok(activity);
         }
 
-        [System.Web.Http.HttpPost]
+        [HttpPost]
         public IHttpActionResult PostBlog(DynamicBlog blog)
         {
             string a = blog.BlogContent;

@@ -15,7 +15,7 @@ namespace BELVONIA.Api.WebControllers
 
         #region
         //Login-Admin
-        [System.Web.Http.HttpPostAttribute]
+        [HttpPost]
         public async Task<IHttpActionResult> Login(LoginVM model)
         {
             var user = db.A_U_Management.Where(c => c.Email == model.Email).FirstOrDefault();

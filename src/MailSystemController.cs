@@ -12,7 +12,7 @@ namespace BELVONIA.Api.WebControllers
     {
         private DortarioEntities db = new DortarioEntities();
 
-        [System.Web.Http.HttpGetAttribute]
+        [HttpGet]
         public async Task<IHttpActionResult> GetAllUsersAngular()
         {
             List<A_U_Management> det1 = new List<A_U_Management>();
@@ -59,7 +59,7 @@ namespace BELVONIA.Api.WebControllers
         }
 
 
-        [System.Web.Http.HttpGetAttribute]
+        [HttpGet]
         //GetInboxDetails
         public IHttpActionResult InboxMails([FromUri(Name = "id")] int id)
         {
@@ -68,7 +68,7 @@ namespace BELVONIA.Api.WebControllers
             return Ok(x);
         }
 
-        [System.Web.Http.HttpGetAttribute]
+        [HttpGet]
         public IHttpActionResult DeletedMailData([FromUri(Name = "id")] int id)
         {
             string idd = id.ToString();

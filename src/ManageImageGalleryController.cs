@@ -10,7 +10,7 @@ namespace BELVONIA.Api.WebControllers
     {
         private DortarioEntities db = new DortarioEntities();
 
-        [System.Web.Http.HttpGetAttribute]
+        [HttpGet]
         public IQueryable<C_Images> GetAllImages()
         {
             return db.C_Images;
