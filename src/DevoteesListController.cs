@@ -460,7 +460,7 @@ namespace BELVONIA.Api.WebControllers
 
                             var documentdata = await Task.Run(() => db.DevoteesMailDocuments.OrderByDescending(c => c.Id).FirstOrDefault());
                             int? documentscount = 0;
-                            if (documentdata == null || documentdata == null)
+                            if (documentdata == null)
                             {
                                 documentscount = 0;
                             }
@@ -544,7 +544,7 @@ namespace BELVONIA.Api.WebControllers
 
                                                     var documentdata = await Task.Run(() => db.DevoteesMailDocuments.OrderByDescending(c => c.Id).FirstOrDefault());
                                                     int? documentscount = 0;
-                                                    if (documentdata == null || documentdata == null)
+                                                    if (documentdata == null)
                                                     {
                                                         documentscount = 0;
                                                     }
@@ -570,8 +570,7 @@ namespace BELVONIA.Api.WebControllers
                                         }
                                         catch (Exception ex)
                                         {
-                                            System.Exception e = ex;
-                                            throw e;
+                                            throw ex;
                                         }
                                     }
                                     i = i + 1;

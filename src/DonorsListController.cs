@@ -43,7 +43,7 @@ namespace BELVONIA.Api.WebControllers
         public async Task<IHttpActionResult> UploadDonosList()
         {
             HttpRequest hr = HttpContext.Current.Request;
-            string donorsmonth = (hr)["DonorsMonth"];
+            string donorsmonth = hr["DonorsMonth"];
 
             string doclink = "";
             string sPath = "";
@@ -89,8 +89,8 @@ namespace BELVONIA.Api.WebControllers
         public async Task<IHttpActionResult> UpdateDonosList()
         {
             HttpRequest hr = HttpContext.Current.Request;
-            string donorsmonth = (hr)["EditMonthName"];
-            string donorsmonthID = (hr)["EditMonthID"];
+            string donorsmonth = hr["EditMonthName"];
+            string donorsmonthID = hr["EditMonthID"];
             int monthid = Convert.ToInt32(donorsmonthID);
             string doclink = "";
             string sPath = "";
@@ -107,13 +107,12 @@ namespace BELVONIA.Api.WebControllers
             try
             {
                 MonthlyDonorsList donor = await Task.Run(() => db.MonthlyDonorsLists.Where(c => c.ID == monthid).FirstOrDefault());
-                MonthlyDonorsList dat = donor;
                
-                if (dat != null)
+                if (donor != null)
                 {
-                    dat.MonthName = donorsmonth;
-                    dat.BlobLink = doclink == "" ? dat.BlobLink : doclink;
-                    await Task.Run(() => db.Entry(dat).State = System.Data.Entity.EntityState.Modified);
+                    donor.MonthName = donorsmonth;
+                    donor.BlobLink = doclink == "" ? donor.BlobLink : doclink;
+                    await Task.Run(() => db.Entry(donor).State = System.Data.Entity.EntityState.Modified);
                     await db.SaveChangesAsync();
                 }
 

@@ -64,9 +64,9 @@ namespace BELVONIA.Api.WebControllers
             HttpFileCollection hfc = HttpContext.Current.Request.Files;
 
             HttpRequest httpRequest = HttpContext.Current.Request;
-            string imagetitle = (httpRequest)["ImageTitle"];
-            string imageCategory = (httpRequest)["ImageCategory"];
-            string imageCategoryID = (httpRequest)["ImageCategoryID"];
+            string imagetitle = httpRequest["ImageTitle"];
+            string imageCategory = httpRequest["ImageCategory"];
+            string imageCategoryID = httpRequest["ImageCategoryID"];
             int ID = Convert.ToInt32(imageCategoryID);
 
             for (iCnt = 0; iCnt <= hfc.Count - 1; iCnt++)

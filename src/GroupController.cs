@@ -134,8 +134,8 @@ namespace BELVONIA.Api.WebControllers
 
             }
             else {
-                groupidd = data.GroupID.ToString();
-                groupsubstring = data.GroupName.Substring(0, Math.Min(4, data.GroupName.Length)).ToString();
+                groupidd = data.GroupID;
+                groupsubstring = data.GroupName.Substring(0, Math.Min(4, data.GroupName.Length));
                 userid = groupidd + groupsubstring;
                 uid = userid + "1";
                 newtotal =Convert.ToInt32(tottalmem)+ 1;

@@ -14,9 +14,7 @@ namespace BELVONIA.Api.WebControllers
 
         public IQueryable<ImageUploadCategory> GetImageUploadCategory()
         {
-            {
-                return db.ImageUploadCategories;
-            }
+            return db.ImageUploadCategories;
         }
 
         public IHttpActionResult UpdateImageUploadCategory(ImageUploadCategory aa)

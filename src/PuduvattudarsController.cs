@@ -331,7 +331,7 @@ namespace BELVONIA.Api.WebControllers
         {
             try
             {
-                var data= db.Devotees_List.Where(c => c.DevoteesID == id).FirstOrDefault(); ;
+                var data= db.Devotees_List.Where(c => c.DevoteesID == id).FirstOrDefault();
                 db.Devotees_List.Remove(data);
                 db.SaveChanges();
                 return Ok("1");

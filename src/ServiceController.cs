@@ -15,8 +15,7 @@ namespace BELVONIA.Api.WebControllers
         [HttpGet]
         public IHttpActionResult GetServiceDetailsforPayment([FromUri(Name = "id")] string id )
         {
-            var data = id;
-            var cus_data = db.BookServices.Where(c=>c.ServiceBookingID==data.ToString()).FirstOrDefault();
+            var cus_data = db.BookServices.Where(c=>c.ServiceBookingID==id).FirstOrDefault();
             return Ok(cus_data);
         }
 

@@ -46,8 +46,7 @@ namespace BELVONIA.Api.WebControllers
             
                 {
 
-                var dd = id;
-                string[] parts = dd.Split(',');
+                string[] parts = id.Split(',');
                 DateTime date = DateTime.Parse(parts[0], System.Globalization.CultureInfo.CreateSpecificCulture("en-IN"));
                 DateTime date1 = DateTime.Parse(parts[1], System.Globalization.CultureInfo.CreateSpecificCulture("en-IN"));
                 var donation = db.OnlineDonations.Where(c => c.TransactionStatus != "" && c.IsPaid == true).OrderByDescending(c => c.Id).ToList();

@@ -143,7 +143,7 @@ namespace BELVONIA.Api.WebControllers
 
                         int? documentscount = 0;
 
-                        if (documentdata == null || documentdata == null)
+                        if (documentdata == null)
                         {
                             documentscount = 0;
                         }
@@ -161,7 +161,7 @@ namespace BELVONIA.Api.WebControllers
                         var blobClientone = containerClient.GetBlobClient(blobNameone);
                         
                         var x= await blobClientone.ExistsAsync();
-                        if ((bool)x)
+                        if (x)
                         {
                             using (var ms = new MemoryStream())
                             {
@@ -200,7 +200,7 @@ namespace BELVONIA.Api.WebControllers
                         var containerClient1 = blobServiceClient1.GetBlobContainerClient("pictures");
                         var blobClientone1 = containerClient1.GetBlobClient(blobNameone);
                         var x1 = await blobClientone1.ExistsAsync();
-                        if ((bool)x1)
+                        if (x1)
                         {
                             using (var ms = new MemoryStream())
                             {
@@ -235,7 +235,7 @@ namespace BELVONIA.Api.WebControllers
 
                                                 int? documentscount = 0;
 
-                                                if (documentdata == null || documentdata == null)
+                                                if (documentdata == null)
                                                 {
                                                     documentscount = 0;
                                                 }

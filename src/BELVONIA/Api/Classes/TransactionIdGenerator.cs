@@ -13,10 +13,9 @@ namespace BELVONIA.Api.Classes
         }
         public static string GenerateTransid(string prefix1, string deviceID)
         {
-            string type = prefix1;
             string strSubSet = deviceID.Substring(0, Math.Min(6, deviceID.Length));
             string d = Guid.NewGuid().ToString("N").Substring(0, 12).ToUpper();
-            string Transid = type + "_" + "SER" + "_" + d + strSubSet;
+            string Transid = prefix1 + "_" + "SER" + "_" + d + strSubSet;
             return Transid;
         }
     }
