@@ -13,7 +13,6 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetBlogs()
         {
 
-            string value = "";
             List<DynamicBlog> activities = db.DynamicBlogs.ToList();
 
             return Ok(activities);
@@ -28,7 +27,6 @@ namespace BELVONIA.Api.WebControllers
         [HttpPost]
         public IHttpActionResult PostBlog(DynamicBlog blog)
         {
-            string a = blog.BlogContent;
             DynamicBlog activity = new DynamicBlog();
             activity.Id = blog.Id;
             activity.BlogTitle = blog.BlogTitle;

@@ -49,7 +49,6 @@ namespace BELVONIA.Api.WebControllers
 
         public int GenerateOrderId()
         {
-            string custId = "";
             int tableId = (db.Donations.Max(c => (int?)c.DonationId) ?? 0) + 1;
 
             return tableId;

@@ -15,13 +15,11 @@ namespace BELVONIA.Api.WebControllers
     {
         DortarioEntities db = new DortarioEntities();
         public String str;
-        string dbb = "";
         [HttpPost]
         public IHttpActionResult UploadExcelData()
         {
 
             string returnstatement = "";
-            string universityname = "";
             string path = "";
             string filePath = "";
             int flag = 0;
@@ -36,7 +34,6 @@ namespace BELVONIA.Api.WebControllers
                     var FileData = file[Count];
 
                     filePath = System.IO.Path.Combine(path, System.IO.Path.GetFileName(FileData.FileName.Trim()));
-                    universityname = System.IO.Path.GetFileNameWithoutExtension(FileData.FileName.Trim());
 
                     if (FileData.ContentLength > 0)
                     {

@@ -58,7 +58,6 @@ namespace BELVONIA.Api.WebControllers
             string msg = "";
             int iCnt = 0;
             System.Web.HttpPostedFile hpf;
-            byte[] fileData = null;
             string doclink = "";
             UploadVM result = new UploadVM();
             HttpFileCollection hfc = HttpContext.Current.Request.Files;

@@ -152,7 +152,6 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetDynamicNotificationssNavbar()
         {
             List<DynamicNotificationVM> lstData = new List<DynamicNotificationVM>();
-            string status = "";
             List<DynamicNotificationn> lstDynamicData = db.DynamicNotificationns.Where(c => c.IsActive == true && c.IsDeleted == false).ToList();
 
             return Ok(lstDynamicData);

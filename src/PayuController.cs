@@ -85,7 +85,6 @@ namespace BELVONIA.Api.WebControllers
                 Category = customer.Category
             };
             PdfConvertData(senrec);
-            string base64Pdf = db.PdfDocDetails.Where(c => c.TransactionId == senrec.TransactionId).OrderByDescending(c => c.Id).Select(c => c.BlobLink).FirstOrDefault();
             byte[] bytebase64 = Convert.FromBase64String(db.PdfDocDetails.Where(c => c.TransactionId == senrec.TransactionId).OrderByDescending(c => c.Id).Select(c => c.PdfByte).FirstOrDefault());
 
             SendMailReceipt(customer.TransactionId, customer.UserName, customer.Dateofpayment, customer.Email, customer.Ammount, customer.Category, bytebase64);
@@ -99,7 +98,6 @@ namespace BELVONIA.Api.WebControllers
         public PdfDetails PdfConvertData(SendReceipt senrec)
         {
             int salaryyhike = 0;
-            int i = 70;
             int j = 0;
             PdfDocument pdfDocument = new PdfDocument();
 
@@ -107,7 +105,6 @@ namespace BELVONIA.Api.WebControllers
             PdfPage pdfpage = pdfDocument.AddPage();
 
             string stringdata = "__________________________________________________________________________________________";
-            string lines = "- - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -";
 
             XGraphics graph = XGraphics.FromPdfPage(pdfpage);
 
@@ -296,15 +293,12 @@ namespace BELVONIA.Api.WebControllers
         public PdfDetails PdfConvertDataService(SendReceipt senrec)
         {
             int salaryyhike = 70;
-            int i = 0;
-            int j = 0;
             PdfDocument pdfDocument = new PdfDocument();
 
             pdfDocument.Info.Title = "Receipt PDF";
             PdfPage pdfpage = pdfDocument.AddPage();
 
             string stringdata = "__________________________________________________________________________________________";
-            string lines = "- - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -";
 
             XGraphics graph = XGraphics.FromPdfPage(pdfpage);
 
@@ -431,7 +425,6 @@ namespace BELVONIA.Api.WebControllers
             PdfPage pdfpage2 = pdfDocument.AddPage();
 
             string stringdata2 = "__________________________________________________________________________________________";
-            string lines2 = "- - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -";
 
             
 

@@ -86,9 +86,8 @@ namespace BELVONIA.Api.WebControllers
 
             };
 
-            var conpdf=PdfConvertDataService(senrec);
+            PdfConvertDataService(senrec);
            
-            var list = db.PdfDocDetails.Where(c => c.TransactionId == senrec.TransactionId).OrderByDescending(c => c.Id).Select(c => c.BlobLink).FirstOrDefault();
            
             var listage = db.PdfDocDetails.Where(c => c.TransactionId == senrec.TransactionId).OrderByDescending(c => c.Id).Select(c => c.PdfByte).FirstOrDefault();
            
@@ -104,9 +103,8 @@ namespace BELVONIA.Api.WebControllers
         public PdfDetails PdfConvertDataService(SendReceipt senrec)
         {
 
-            int fromLeft = 70;
            
-            int inc = 0; int inc1 = 0;
+            int inc = 0;
             
 
             PdfDocument doc = new PdfDocument();
@@ -114,7 +112,6 @@ namespace BELVONIA.Api.WebControllers
             PdfPage page = doc.AddPage();
 
             string line = "__________________________________________________________________________________________";
-            string line1 = "- - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -";
 
 
             XFont font = new XFont("Verdana", 10, XFontStyle.Regular);
@@ -240,7 +237,6 @@ namespace BELVONIA.Api.WebControllers
             PdfPage page2 = doc.AddPage();
 
             string line2 = "__________________________________________________________________________________________";
-            string line3 = "- - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -";
 
 
             XFont font2 = new XFont("Verdana", 10, XFontStyle.Regular);

@@ -45,8 +45,6 @@ namespace BELVONIA.Api.WebControllers
             try
             {         
                 PdfConvertData(Receiptdetails);
-                var blobLink = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId).OrderByDescending(c => c.Id)
-                  .Select(c => c.BlobLink).FirstOrDefault();    
                 var PdfBy = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId).OrderByDescending(c => c.Id)
                   .Select(c => c.PdfByte).FirstOrDefault();
                 byte[] pdfbyte = Convert.FromBase64String(PdfBy);  
@@ -89,8 +87,6 @@ namespace BELVONIA.Api.WebControllers
             try
             {
                 PdfConvertData(Receiptdetails);
-                var blobLink = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId).OrderByDescending(c => c.Id)
-                  .Select(c => c.BlobLink).FirstOrDefault();
                 var PdfBy = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId).OrderByDescending(c => c.Id)
                   .Select(c => c.PdfByte).FirstOrDefault();
                 byte[] pdfbyte = Convert.FromBase64String(PdfBy);
@@ -130,8 +126,6 @@ namespace BELVONIA.Api.WebControllers
             try
             {
                 PdfConvertData(Receiptdetails);
-                var blobLink = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId).OrderByDescending(c => c.Id)
-                  .Select(c => c.BlobLink).FirstOrDefault();
                 var PdfBy = db.PdfDocDetails.Where(c => c.TransactionId == Receiptdetails.TransactionId).OrderByDescending(c => c.Id)
                   .Select(c => c.PdfByte).FirstOrDefault();
                 byte[] pdfbyte = Convert.FromBase64String(PdfBy);
@@ -165,7 +159,6 @@ namespace BELVONIA.Api.WebControllers
             // Create an empty page
             PdfSharp.Pdf.PdfPage page = document.AddPage();
             string dottedLine = "__________________________________________________________________________________________";
-            string custdottedLine = "- - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -"; 
              
             // Get an XGraphics object for drawing 
             PdfSharp.Drawing.XGraphics gfx = PdfSharp.Drawing.XGraphics.FromPdfPage(page);

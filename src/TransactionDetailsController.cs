@@ -13,7 +13,6 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetTrancDetailsAngular(string id)
         {
             var user = db.OnlineDonations.Where(c => c.TransactionId == id).FirstOrDefault();
-            var trans_user = db.TransactionTables.Where(c => c.TransactionId == id).FirstOrDefault() ;
 
             return Ok( user);
         }
