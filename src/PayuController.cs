@@ -97,63 +97,63 @@ namespace BELVONIA.Api.WebControllers
         [NonAction]
         public PdfDetails PdfConvertData(SendReceipt senrec)
         {
-            int salaryyhike = 0;
+            int y = 0;
             int j = 0;
             PdfDocument pdfDocument = new PdfDocument();
 
             pdfDocument.Info.Title = "Receipt PDF";
             PdfPage pdfpage = pdfDocument.AddPage();
 
-            string stringdata = "__________________________________________________________________________________________";
+            string line = "__________________________________________________________________________________________";
 
             XGraphics graph = XGraphics.FromPdfPage(pdfpage);
 
-            XFont timesRomanFont = new XFont("Verdana", 10, XFontStyle.Regular);
-            XFont invoicedesign = new XFont("Verdana", 6, XFontStyle.Regular);
-            XFont timesRomanFont2 = new XFont("Verdana", 8, XFontStyle.Bold);
-            XFont timesRomanFont1 = new XFont("Verdana", 26, XFontStyle.Bold);
-            XFont total = new XFont("Verdana", 15, XFontStyle.Bold);
-            XFont timesRomanFont3 = new XFont("Verdana", 9, XFontStyle.Bold);
+            XFont font = new XFont("Verdana", 10, XFontStyle.Regular);
+            XFont font1 = new XFont("Verdana", 6, XFontStyle.Regular);
+            XFont fontBold = new XFont("Verdana", 8, XFontStyle.Bold);
+            XFont fontBold2 = new XFont("Verdana", 26, XFontStyle.Bold);
+            XFont fontBold3 = new XFont("Verdana", 15, XFontStyle.Bold);
+            XFont fontBold4 = new XFont("Verdana", 9, XFontStyle.Bold);
 
 
-            graph.DrawString("SRI DORTARIOSHRAMA", timesRomanFont1, XBrushes.OrangeRed, new XRect(100, 30, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("SRI DORTARIOSHRAMA", fontBold2, XBrushes.OrangeRed, new XRect(100, 30, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString("Sampletown, Sample District,Karnataka", timesRomanFont, XBrushes.Black, new XRect(220, 065, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("Sampletown, Sample District,Karnataka", font, XBrushes.Black, new XRect(220, 065, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString("Phone:+91 0000000000,", timesRomanFont, XBrushes.Black, new XRect(220, 080, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("Phone:+91 0000000000,", font, XBrushes.Black, new XRect(220, 080, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString("Email: manager@trust.example ", timesRomanFont, XBrushes.Black, new XRect(220, 095, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("Email: manager@trust.example ", font, XBrushes.Black, new XRect(220, 095, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString(stringdata, timesRomanFont2, XBrushes.Black, new XRect(0, 100, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString(line, fontBold, XBrushes.Black, new XRect(0, 100, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString(stringdata, timesRomanFont2, XBrushes.Black, new XRect(340, 100, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString(line, fontBold, XBrushes.Black, new XRect(340, 100, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString("Receipt", total, XBrushes.Black, new XRect(250, 120, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("Receipt", fontBold3, XBrushes.Black, new XRect(250, 120, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString("               ", total, XBrushes.Black, new XRect(220, 140, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("               ", fontBold3, XBrushes.Black, new XRect(220, 140, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString("               ", total, XBrushes.Black, new XRect(220, 150, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("               ", fontBold3, XBrushes.Black, new XRect(220, 150, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString("               ", total, XBrushes.Black, new XRect(220, 160, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph.DrawString("               ", total, XBrushes.Black, new XRect(220, 170, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph.DrawString("               ", total, XBrushes.Black, new XRect(220, 180, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("               ", fontBold3, XBrushes.Black, new XRect(220, 160, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("               ", fontBold3, XBrushes.Black, new XRect(220, 170, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("               ", fontBold3, XBrushes.Black, new XRect(220, 180, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString("               ", total, XBrushes.Black, new XRect(220, 190, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("               ", fontBold3, XBrushes.Black, new XRect(220, 190, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
             
-            graph.DrawString("This invoice is system generated from the website hence does not requires any signature", timesRomanFont2, XBrushes.Black, new XRect(90, 450, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("This invoice is system generated from the website hence does not requires any signature", fontBold, XBrushes.Black, new XRect(90, 450, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString(stringdata, timesRomanFont2, XBrushes.Black, new XRect(0, 470, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString(line, fontBold, XBrushes.Black, new XRect(0, 470, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString(stringdata, timesRomanFont2, XBrushes.Black, new XRect(340, 470, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString(line, fontBold, XBrushes.Black, new XRect(340, 470, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString("Donations to Sri Dortarioshrama, Sampletown are exempt from Income Tax under 80(G)(5)(VI) of IT Act 1961.", timesRomanFont2, XBrushes.OrangeRed, new XRect(80, 490, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("Donations to Sri Dortarioshrama, Sampletown are exempt from Income Tax under 80(G)(5)(VI) of IT Act 1961.", fontBold, XBrushes.OrangeRed, new XRect(80, 490, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
 
-            graph.DrawString(stringdata, timesRomanFont2, XBrushes.Black, new XRect(0, 500, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString(line, fontBold, XBrushes.Black, new XRect(0, 500, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString(stringdata, timesRomanFont2, XBrushes.Black, new XRect(340, 500, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            salaryyhike += 30;
+            graph.DrawString(line, fontBold, XBrushes.Black, new XRect(340, 500, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            y += 30;
 
 
 
@@ -184,10 +184,10 @@ namespace BELVONIA.Api.WebControllers
             contents.Add("Aadhaar Number: " + adharnumber);
             contents.Add("CIN: " + cin);
             contents.Add("Pincode: " + pinnumber);
-            graph.DrawString("Category: " + category, timesRomanFont2, XBrushes.Black, new XRect(40, 370, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph.DrawString("Address: " + ainput, timesRomanFont2, XBrushes.Black, new XRect(40, 410, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("Category: " + category, fontBold, XBrushes.Black, new XRect(40, 370, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("Address: " + ainput, fontBold, XBrushes.Black, new XRect(40, 410, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            salaryyhike += 140;
+            y += 140;
 
             //Padding start for reduce fontspacing in description
             j += 140;
@@ -204,18 +204,18 @@ namespace BELVONIA.Api.WebControllers
                 if (k % 2 == 0)
                 {
 
-                    int salaryY;
-                    salaryY = salaryyhike;
+                    int startY;
+                    startY = y;
                     for (int y1 = 0; y1 < contents[k].Length; y1 += length)
                     {
                         if (y1 + length > contents[k].Length)
                         {
-                            graph.DrawString(contents[k].Substring(y1, contents[k].Length - y1), timesRomanFont2, XBrushes.Black, new XRect(40, salaryyhike, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+                            graph.DrawString(contents[k].Substring(y1, contents[k].Length - y1), fontBold, XBrushes.Black, new XRect(40, y, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
                             break;
                         }
-                        graph.DrawString(contents[k].Substring(y1, length), timesRomanFont2, XBrushes.Black, new XRect(40, salaryyhike, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+                        graph.DrawString(contents[k].Substring(y1, length), fontBold, XBrushes.Black, new XRect(40, y, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-                        salaryyhike += 10;
+                        y += 10;
                     }
 
                 }
@@ -225,23 +225,23 @@ namespace BELVONIA.Api.WebControllers
                     {
                         if (y2 + length > contents[k].Length)
                         {
-                            graph.DrawString(contents[k].Substring(y2, contents[k].Length - y2), timesRomanFont2, XBrushes.Black, new XRect(340, salaryyhike, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+                            graph.DrawString(contents[k].Substring(y2, contents[k].Length - y2), fontBold, XBrushes.Black, new XRect(340, y, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
                             break;
                         }
-                        graph.DrawString(contents[k].Substring(y2, length), timesRomanFont2, XBrushes.Black, new XRect(340, salaryyhike, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-                        salaryyhike += 10;
+                        graph.DrawString(contents[k].Substring(y2, length), fontBold, XBrushes.Black, new XRect(340, y, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+                        y += 10;
                     }
-                    salaryyhike += 40;
+                    y += 40;
 
                 }
 
             }
-            salaryyhike += 40;
-            salaryyhike += 20;
+            y += 40;
+            y += 20;
 
-            int height = salaryyhike;
+            int height = y;
 
-            int width = salaryyhike;
+            int width = y;
 
 
             String documentName = @"G:\PleskVhosts\trust.example\api.trust.example\App.Modules\pdfs\" + name + ".pdf";
@@ -292,40 +292,40 @@ namespace BELVONIA.Api.WebControllers
         [NonAction]
         public PdfDetails PdfConvertDataService(SendReceipt senrec)
         {
-            int salaryyhike = 70;
+            int y = 70;
             PdfDocument pdfDocument = new PdfDocument();
 
             pdfDocument.Info.Title = "Receipt PDF";
             PdfPage pdfpage = pdfDocument.AddPage();
 
-            string stringdata = "__________________________________________________________________________________________";
+            string line = "__________________________________________________________________________________________";
 
             XGraphics graph = XGraphics.FromPdfPage(pdfpage);
 
-            XFont timesRomanFont = new XFont("Verdana", 10, XFontStyle.Regular);
-            XFont invoicedesign = new XFont("Verdana", 6, XFontStyle.Regular);
-            XFont timesRomanFont2 = new XFont("Verdana", 8, XFontStyle.Bold);
-            XFont timesRomanFont1 = new XFont("Verdana", 26, XFontStyle.Bold);
-            XFont total = new XFont("Verdana", 15, XFontStyle.Bold);
-            XFont timesRomanFont3 = new XFont("Verdana", 9, XFontStyle.Bold);
+            XFont font = new XFont("Verdana", 10, XFontStyle.Regular);
+            XFont font1 = new XFont("Verdana", 6, XFontStyle.Regular);
+            XFont fontBold = new XFont("Verdana", 8, XFontStyle.Bold);
+            XFont fontBold2 = new XFont("Verdana", 26, XFontStyle.Bold);
+            XFont fontBold3 = new XFont("Verdana", 15, XFontStyle.Bold);
+            XFont fontBold4 = new XFont("Verdana", 9, XFontStyle.Bold);
 
 
-            graph.DrawString("SRI DORTARIO TRUST", timesRomanFont, XBrushes.Black, new XRect(0, 30, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopCenter);
+            graph.DrawString("SRI DORTARIO TRUST", font, XBrushes.Black, new XRect(0, 30, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopCenter);
 
-            graph.DrawString("Sampletown, Sample District", timesRomanFont, XBrushes.Black, new XRect(240, 045, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("Sampletown, Sample District", font, XBrushes.Black, new XRect(240, 045, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString("SREE DORTARIOSHRAMA TRUST (Regd),SAMPLETOWN,SAMPLE DIST.", timesRomanFont, XBrushes.Black, new XRect(140, 060, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("SREE DORTARIOSHRAMA TRUST (Regd),SAMPLETOWN,SAMPLE DIST.", font, XBrushes.Black, new XRect(140, 060, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString("Mo:0000000000,Ph:00000-000000 Mail:manager@trust.example", timesRomanFont, XBrushes.Black, new XRect(130, 075, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("Mo:0000000000,Ph:00000-000000 Mail:manager@trust.example", font, XBrushes.Black, new XRect(130, 075, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString(stringdata, timesRomanFont2, XBrushes.Black, new XRect(0, 100, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString(line, fontBold, XBrushes.Black, new XRect(0, 100, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString(stringdata, timesRomanFont2, XBrushes.Black, new XRect(340, 100, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString(line, fontBold, XBrushes.Black, new XRect(340, 100, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph.DrawString("Date : " + DateTime.Now.ToString(), timesRomanFont2, XBrushes.Black, new XRect(350, 120, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph.DrawString("Appplication For Programs", total, XBrushes.Red, new XRect(0, 140, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopCenter);
-            graph.DrawString("Details of Service and Devotees", timesRomanFont3, XBrushes.Black, new XRect(0, 170, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopCenter);
-            salaryyhike += 30;
+            graph.DrawString("Date : " + DateTime.Now.ToString(), fontBold, XBrushes.Black, new XRect(350, 120, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("Appplication For Programs", fontBold3, XBrushes.Red, new XRect(0, 140, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopCenter);
+            graph.DrawString("Details of Service and Devotees", fontBold4, XBrushes.Black, new XRect(0, 170, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopCenter);
+            y += 30;
 
             string trans = GetTransactionID(senrec.TransactionId);
             string serv = GetService(senrec.TransactionId);
@@ -348,15 +348,15 @@ namespace BELVONIA.Api.WebControllers
             string ainput = GetTransaddress(senrec.TransactionId);
             string pinnumber = GetTranspincode(senrec.TransactionId);
             string name = "Dortario" + trans;
-            graph.DrawString("1. Service / Program : "+ serv, timesRomanFont3, XBrushes.Black, new XRect(20, 200, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph.DrawString("2. Date :"+ datofser, timesRomanFont3, XBrushes.Black, new XRect(20, 230, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph.DrawString("3. Duration of Program :"+ duroff, timesRomanFont3, XBrushes.Black, new XRect(20, 260, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph.DrawString("4. Name of Devotee :"+ user, timesRomanFont3, XBrushes.Black, new XRect(20, 290, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph.DrawString("5. Address of  Devotee :"+ address, timesRomanFont3, XBrushes.Black, new XRect(20, 320, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph.DrawString("6. Mobile Number :"+ number, timesRomanFont3, XBrushes.Black, new XRect(20, 350, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph.DrawString("7. Email Address :"+ mail, timesRomanFont3, XBrushes.Black, new XRect(20, 380, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph.DrawString("8. Estimated No of Participants :"+ tp, timesRomanFont3, XBrushes.Black, new XRect(20, 410, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph.DrawString("6. Mobile Number :" + number, timesRomanFont3, XBrushes.Black, new XRect(20, 440, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("1. Service / Program : "+ serv, fontBold4, XBrushes.Black, new XRect(20, 200, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("2. Date :"+ datofser, fontBold4, XBrushes.Black, new XRect(20, 230, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("3. Duration of Program :"+ duroff, fontBold4, XBrushes.Black, new XRect(20, 260, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("4. Name of Devotee :"+ user, fontBold4, XBrushes.Black, new XRect(20, 290, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("5. Address of  Devotee :"+ address, fontBold4, XBrushes.Black, new XRect(20, 320, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("6. Mobile Number :"+ number, fontBold4, XBrushes.Black, new XRect(20, 350, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("7. Email Address :"+ mail, fontBold4, XBrushes.Black, new XRect(20, 380, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("8. Estimated No of Participants :"+ tp, fontBold4, XBrushes.Black, new XRect(20, 410, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph.DrawString("6. Mobile Number :" + number, fontBold4, XBrushes.Black, new XRect(20, 440, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
             var person = new List<Persondata>();
 
             string serve = db.OnlineDonations.Where(c => c.TransactionId == senrec.TransactionId).Select(c=>c.BookingID).FirstOrDefault();
@@ -393,7 +393,7 @@ namespace BELVONIA.Api.WebControllers
 
             for (int x = 0; x < headers.Length; ++x)
             {
-                graph.DrawString(headers[x], timesRomanFont, XBrushes.Black, new XRect(xPos, yPos, widths[x], height2), XStringFormats.Center);
+                graph.DrawString(headers[x], font, XBrushes.Black, new XRect(xPos, yPos, widths[x], height2), XStringFormats.Center);
                 xPos += widths[x];
             }
             yPos += height2;
@@ -402,19 +402,19 @@ namespace BELVONIA.Api.WebControllers
                 xPos = rect.X;
                 graph.DrawLine(pen, xPos, yPos, xPos + rect.Width, yPos);//to draw height row line
 
-                graph.DrawString(row.PersonName, timesRomanFont, XBrushes.Black, new XRect(xPos, yPos, widths[0], height2), XStringFormats.Center);
+                graph.DrawString(row.PersonName, font, XBrushes.Black, new XRect(xPos, yPos, widths[0], height2), XStringFormats.Center);
                 xPos += widths[0];
                 graph.DrawLine(pen, xPos, yPos, xPos, yPos + height2);
 
-                graph.DrawString(row.PersonGothra, timesRomanFont, XBrushes.Black, new XRect(xPos, yPos, widths[1], height2), XStringFormats.Center);
+                graph.DrawString(row.PersonGothra, font, XBrushes.Black, new XRect(xPos, yPos, widths[1], height2), XStringFormats.Center);
                 xPos += widths[1];
                 graph.DrawLine(pen, xPos, yPos, xPos, yPos + height2);
 
-                graph.DrawString(row.PersonNakshathra, timesRomanFont, XBrushes.Black, new XRect(xPos, yPos, widths[2], height2), XStringFormats.Center);
+                graph.DrawString(row.PersonNakshathra, font, XBrushes.Black, new XRect(xPos, yPos, widths[2], height2), XStringFormats.Center);
                 xPos += widths[2];
                 graph.DrawLine(pen, xPos, yPos, xPos, yPos + height2);
 
-                graph.DrawString(row.PersonRashi, timesRomanFont, XBrushes.Black, new XRect(xPos, yPos, widths[3], height2), XStringFormats.Center);
+                graph.DrawString(row.PersonRashi, font, XBrushes.Black, new XRect(xPos, yPos, widths[3], height2), XStringFormats.Center);
                 xPos += widths[3];
                 graph.DrawLine(pen, xPos, yPos, xPos, yPos + height2);
                 yPos += height2;
@@ -424,44 +424,44 @@ namespace BELVONIA.Api.WebControllers
 
             PdfPage pdfpage2 = pdfDocument.AddPage();
 
-            string stringdata2 = "__________________________________________________________________________________________";
+            string line2 = "__________________________________________________________________________________________";
 
             
 
-            XFont timesRomanFont1trt = new XFont("Verdana", 10, XFontStyle.Regular);
-            XFont invoicedesigntyt = new XFont("Verdana", 6, XFontStyle.Regular);
-            XFont timesRomanFont2trt = new XFont("Verdana", 8, XFontStyle.Bold);
-            XFont timesRomanFont1rt = new XFont("Verdana", 26, XFontStyle.Bold);
+            XFont font2 = new XFont("Verdana", 10, XFontStyle.Regular);
+            XFont font3 = new XFont("Verdana", 6, XFontStyle.Regular);
+            XFont fontBold5 = new XFont("Verdana", 8, XFontStyle.Bold);
+            XFont fontBold6 = new XFont("Verdana", 26, XFontStyle.Bold);
 
 
-           XFont timesRomanFonttt = new XFont("Verdana", 10, XFontStyle.Bold);
+           XFont fontBold7 = new XFont("Verdana", 10, XFontStyle.Bold);
 
-            XFont totalgh = new XFont("Verdana", 15, XFontStyle.Bold);
-          XFont timesRomanFont3st = new XFont("Verdana", 9, XFontStyle.Bold);
+            XFont fontBold8 = new XFont("Verdana", 15, XFontStyle.Bold);
+          XFont fontBold9 = new XFont("Verdana", 9, XFontStyle.Bold);
 
 
             XGraphics graph2 = XGraphics.FromPdfPage(pdfpage2);
 
 
-            graph2.DrawString("SRI DORTARIO TRUST", timesRomanFont, XBrushes.Black, new XRect(0, 30, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopCenter);
+            graph2.DrawString("SRI DORTARIO TRUST", font, XBrushes.Black, new XRect(0, 30, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopCenter);
 
-            graph2.DrawString("Sampletown, Sample District", timesRomanFont, XBrushes.Black, new XRect(240, 045, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString("Sampletown, Sample District", font, XBrushes.Black, new XRect(240, 045, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph2.DrawString("SREE DORTARIOSHRAMA TRUST (Regd),SAMPLETOWN,SAMPLE DIST.", timesRomanFont, XBrushes.Black, new XRect(140, 060, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString("SREE DORTARIOSHRAMA TRUST (Regd),SAMPLETOWN,SAMPLE DIST.", font, XBrushes.Black, new XRect(140, 060, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph2.DrawString("Mo:0000000000,Ph:00000-000000 Mail:manager@trust.example", timesRomanFont, XBrushes.Black, new XRect(130, 075, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString("Mo:0000000000,Ph:00000-000000 Mail:manager@trust.example", font, XBrushes.Black, new XRect(130, 075, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph2.DrawString(stringdata2, timesRomanFont2,XBrushes.Red, new XRect(0, 100, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString(line2, fontBold,XBrushes.Red, new XRect(0, 100, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
 
-            graph2.DrawString(stringdata2, timesRomanFont2, XBrushes.Red, new XRect(340, 100, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph2.DrawString("Bank Account details:Sri Dortarioshrama Trust", timesRomanFont1trt, XBrushes.Black, new XRect(20, 130, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph2.DrawString("Bank Name:Karnataka Bank" , timesRomanFont1trt, XBrushes.Black, new XRect(20, 150, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph2.DrawString("Account number:0000000000000000 (Savings Bank Account)" , timesRomanFont1trt, XBrushes.Black, new XRect(20, 170, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph2.DrawString("IFSC code:XXXX0000000" , timesRomanFont1trt, XBrushes.Black, new XRect(20, 190, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph2.DrawString("Branch:Sampletown branch" , timesRomanFont1trt, XBrushes.Black, new XRect(20, 210, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph2.DrawString("Amount can also be paid through website:www.trust.example" , timesRomanFont1trt, XBrushes.Black, new XRect(20, 230, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph2.DrawString("Note:Kindly share amount transferred details along with screen shot for the given number" , timesRomanFonttt, XBrushes.Black, new XRect(20, 260, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
-            graph2.DrawString("For Office use only:" , timesRomanFont1trt, XBrushes.Black, new XRect(20, 290, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString(line2, fontBold, XBrushes.Red, new XRect(340, 100, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString("Bank Account details:Sri Dortarioshrama Trust", font2, XBrushes.Black, new XRect(20, 130, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString("Bank Name:Karnataka Bank" , font2, XBrushes.Black, new XRect(20, 150, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString("Account number:0000000000000000 (Savings Bank Account)" , font2, XBrushes.Black, new XRect(20, 170, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString("IFSC code:XXXX0000000" , font2, XBrushes.Black, new XRect(20, 190, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString("Branch:Sampletown branch" , font2, XBrushes.Black, new XRect(20, 210, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString("Amount can also be paid through website:www.trust.example" , font2, XBrushes.Black, new XRect(20, 230, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString("Note:Kindly share amount transferred details along with screen shot for the given number" , fontBold7, XBrushes.Black, new XRect(20, 260, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
+            graph2.DrawString("For Office use only:" , font2, XBrushes.Black, new XRect(20, 290, pdfpage.Width.Point, pdfpage.Height.Point), XStringFormats.TopLeft);
             int rows = 6;
             int tableHeight = rows * 40;
             XRect recttt = new XRect(50, 350, 450, tableHeight);
