@@ -222,12 +222,12 @@ PdfSharp.Drawing.XStringFormats.TopLeft);
 PdfSharp.Drawing.XStringFormats.TopLeft);
 
             y += 30;
-            string ServiceName = GetTransactionID(senrec.TransactionId);
-            string ServiceDate = GetTransUserName(senrec.TransactionId);
-            string PhoneNumber = GetTransAmmount(senrec.TransactionId);
-            string Address = GetTransDate(senrec.TransactionId);
-            string TotalPeople = GetTransEmail(senrec.TransactionId);
-            string ServiceDuration = GetTransCategory(senrec.TransactionId);
+            string trans = GetTransactionID(senrec.TransactionId);
+            string user = GetTransUserName(senrec.TransactionId);
+            string amount = GetTransAmmount(senrec.TransactionId);
+            string date = GetTransDate(senrec.TransactionId);
+            string mail = GetTransEmail(senrec.TransactionId);
+            string category = GetTransCategory(senrec.TransactionId);
             string TransactionStatus = GetTransStatus(senrec.TransactionId);
             string Ispaid = GetTransPaid(senrec.TransactionId);
             string PAN = GetTransPan(senrec.TransactionId);
@@ -236,22 +236,22 @@ PdfSharp.Drawing.XStringFormats.TopLeft);
             string address = GetTransaddress(senrec.TransactionId);
             string pincode = GetTranspincode(senrec.TransactionId);
 
-            string fileName = "DortarioReceipt" + ServiceName;
+            string fileName = "DortarioReceipt" + trans;
 
             List<string> serviceparam = new List<string>();
 
-            serviceparam.Add("Transaction ID : " + ServiceName);
-            serviceparam.Add("Transaction UserName : " + ServiceDate);
-            serviceparam.Add("Transaction Amount : " +"Rs "+ PhoneNumber);
-            serviceparam.Add("Transaction Date : " + Address);
-            serviceparam.Add("Transaction Email: " + TotalPeople);
+            serviceparam.Add("Transaction ID : " + trans);
+            serviceparam.Add("Transaction UserName : " + user);
+            serviceparam.Add("Transaction Amount : " +"Rs "+ amount);
+            serviceparam.Add("Transaction Date : " + date);
+            serviceparam.Add("Transaction Email: " + mail);
             serviceparam.Add("PAN Number: " + PAN);
             serviceparam.Add("Aadhaar Number: " + Aadhaar);
             serviceparam.Add("CIN: " + CIN);
             serviceparam.Add("Pincode: " + pincode);
 
 
-            gfx.DrawString("Category: " + ServiceDuration, fontbold, PdfSharp.Drawing.XBrushes.Black, new PdfSharp.Drawing.XRect(40, 370, page.Width.Point, page.Height.Point),
+            gfx.DrawString("Category: " + category, fontbold, PdfSharp.Drawing.XBrushes.Black, new PdfSharp.Drawing.XRect(40, 370, page.Width.Point, page.Height.Point),
          PdfSharp.Drawing.XStringFormats.TopLeft);
             gfx.DrawString("Address: " + address, fontbold, PdfSharp.Drawing.XBrushes.Black, new PdfSharp.Drawing.XRect(40, 410, page.Width.Point, page.Height.Point),
          PdfSharp.Drawing.XStringFormats.TopLeft);
@@ -338,14 +338,14 @@ PdfSharp.Drawing.XStringFormats.TopLeft);
             var pdfdoc = new BELVONIA.Dal.DataModel.PdfDocDetail()
             {
                 Id = 0,
-                UserName = ServiceDate,
-                Category = ServiceDuration,
-                Ammount =Convert.ToDecimal(PhoneNumber),
-                TransactionId = ServiceName,
+                UserName = user,
+                Category = category,
+                Ammount =Convert.ToDecimal(amount),
+                TransactionId = trans,
                 TransactionStatus = TransactionStatus,
                 IsPaid = Convert.ToBoolean(Ispaid),
-                Dateofpayment = Convert.ToDateTime(Address),
-                Email = TotalPeople,
+                Dateofpayment = Convert.ToDateTime(date),
+                Email = mail,
                 DocumentName = path,
                 PdfByte = Convert.ToBase64String(file),
                 BlobLink = DownloadblobReceipt,
