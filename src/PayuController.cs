@@ -615,8 +615,8 @@ namespace BELVONIA.Api.WebControllers
         }
         private string GetTransactionID(string transactionID)
         {
-            string rem = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.TransactionId).FirstOrDefault();
-            return rem;
+            string getTransactionID = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.TransactionId).FirstOrDefault();
+            return getTransactionID;
         }
 
         private string GetService(string transactionID)
@@ -665,24 +665,24 @@ namespace BELVONIA.Api.WebControllers
 
         private string GetTransUserName(string transactionID)
         {
-            string getDays = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.UserName).FirstOrDefault();
-            return getDays;
+            string getUserName = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.UserName).FirstOrDefault();
+            return getUserName;
         }
         private string GetTransAmmount(string transactionID)
         {
-            string getDays = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Ammount).FirstOrDefault().ToString();
-            return getDays;
+            string getAmount = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Ammount).FirstOrDefault().ToString();
+            return getAmount;
         }
         private string GetTransEmail(string transactionID)
         {
-            string rem = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Email).FirstOrDefault();
-            return rem;
+            string getEmail = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Email).FirstOrDefault();
+            return getEmail;
         }
         private string GetTransCategory(string transactionID)
         {
-            string getDate = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Category).FirstOrDefault();
+            string getCategory = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Category).FirstOrDefault();
 
-            return getDate;
+            return getCategory;
         }
 
         private string GetTransDate(string transactionID)
@@ -693,80 +693,80 @@ namespace BELVONIA.Api.WebControllers
         }
         private string GetTransStatus(string transactionID)
         {
-            string getDate = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.TransactionStatus).FirstOrDefault();
+            string getStatus = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.TransactionStatus).FirstOrDefault();
 
-            return getDate;
+            return getStatus;
         }
         private string GetTransAadhaar(string transactionID)
         {
-            string getDate = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Aadhaar).FirstOrDefault();
-            if (getDate != "")
+            string getAadhaar = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Aadhaar).FirstOrDefault();
+            if (getAadhaar != "")
             {
-                return getDate;
+                return getAadhaar;
             }
             else
             {
-                return getDate = "";
+                return getAadhaar = "";
             }
         }
         private string GetTransPan(string transactionID)
         {
-            string getDate = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.PAN).FirstOrDefault();
+            string getPan = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.PAN).FirstOrDefault();
 
-            if (getDate != "")
+            if (getPan != "")
             {
-                return getDate;
+                return getPan;
             }
             else
             {
-                return getDate = "";
+                return getPan = "";
             }
         }
         private string GetTransCin(string transactionID)
         {
-            string getDate = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.CIN).FirstOrDefault();
+            string getCin = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.CIN).FirstOrDefault();
 
-            if (getDate != "")
+            if (getCin != "")
             {
-                return getDate;
+                return getCin;
             }
             else
             {
-                return getDate = "";
+                return getCin = "";
             }
         }
         private string GetTransaddress(string transactionID)
         {
-            string getDate = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Address).FirstOrDefault();
+            string getAddress = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Address).FirstOrDefault();
 
-            if (getDate != "")
+            if (getAddress != "")
             {
-                return getDate;
+                return getAddress;
             }
             else
             {
-                return getDate = "";
+                return getAddress = "";
             }
         }
         private string GetTranspincode(string transactionID)
         {
-            string getDate = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Pincode).FirstOrDefault();
+            string getPincode = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Pincode).FirstOrDefault();
 
-            if (getDate != "")
+            if (getPincode != "")
             {
-                return getDate;
+                return getPincode;
             }
             else
             {
-                return getDate = "";
+                return getPincode = "";
             }
         }
 
 
         private string GetTransPaid(string transactionID)
         {
-            string getDate = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.IsPaid).FirstOrDefault().ToString();
-            return getDate;
+            string getPaid = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.IsPaid).FirstOrDefault().ToString();
+            return getPaid;
         }
     }
 }

@@ -333,8 +333,8 @@ namespace BELVONIA.Api.WebControllers
         private string GetService(string transactionID)
         {
             var serve = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.BookingID).FirstOrDefault();
-            string mobile = db.BookServices.Where(c => c.ServiceBookingID == serve).Select(c => c.ServiceName).FirstOrDefault();
-            return mobile;
+            string service = db.BookServices.Where(c => c.ServiceBookingID == serve).Select(c => c.ServiceName).FirstOrDefault();
+            return service;
         }
         private string GetDateofService(string transactionID)
         {
@@ -345,8 +345,8 @@ namespace BELVONIA.Api.WebControllers
         private string GetServiceDuration(string transactionID)
         {
             var serve = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.BookingID).FirstOrDefault();
-            string dateofby = db.BookServices.Where(c => c.ServiceBookingID == serve).Select(c => c.ServiceDuration).FirstOrDefault();
-            return dateofby;
+            string duration = db.BookServices.Where(c => c.ServiceBookingID == serve).Select(c => c.ServiceDuration).FirstOrDefault();
+            return duration;
         }
         private string GetPhoneNumber(string transactionID)
         {
@@ -368,33 +368,33 @@ namespace BELVONIA.Api.WebControllers
         }
         private string GetTransUserName(string transactionID)
         {
-            string mobil = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.UserName).FirstOrDefault();
-            return mobil;
+            string userName = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.UserName).FirstOrDefault();
+            return userName;
         }
         private string GetTransAmmount(string transactionID)
         {
-            string mobil = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Ammount).FirstOrDefault().ToString();
-            return mobil;
+            string amount = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Ammount).FirstOrDefault().ToString();
+            return amount;
         }
         private string GetTransEmail(string transactionID)
         {
-            string mobil = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Email).FirstOrDefault();
-            return mobil;
+            string email = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Email).FirstOrDefault();
+            return email;
         }
         private string GetTransCategory(string transactionID)
         {
-            string mobil = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Category).FirstOrDefault();
-            return mobil;
+            string category = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Category).FirstOrDefault();
+            return category;
         }
         private string GetTransDate(string transactionID)
         {
-            string mobil = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Dateofpayment.ToString()).FirstOrDefault();
-            return mobil;
+            string date = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Dateofpayment.ToString()).FirstOrDefault();
+            return date;
         }
         private string GetTransStatus(string transactionID)
         {
-            string mobil = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.TransactionStatus).FirstOrDefault();
-            return mobil;
+            string status = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.TransactionStatus).FirstOrDefault();
+            return status;
         }
         private string GetTransAadhaar(string transactionID)
         {
@@ -437,35 +437,35 @@ namespace BELVONIA.Api.WebControllers
         }
         private string GetTransaddress(string transactionID)
         {
-            var identi = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Address).FirstOrDefault();
-            if (identi != "")
+            var address = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Address).FirstOrDefault();
+            if (address != "")
             {
-                return identi;
+                return address;
 
             }
             else
             {
-                return identi = "";
+                return address = "";
             }
         }
         private string GetTranspincode(string transactionID)
         {
-            var identi = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Pincode).FirstOrDefault();
-            if (identi != "")
+            var pincode = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.Pincode).FirstOrDefault();
+            if (pincode != "")
             {
-                return identi;
+                return pincode;
 
             }
             else
             {
-                return identi = "";
+                return pincode = "";
             }
         }
 
         private string GetTransPaid(string transactionID)
         {
-            string mobil = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.IsPaid).FirstOrDefault().ToString();
-            return mobil;
+            string paid = db.OnlineDonations.Where(c => c.TransactionId == transactionID).Select(c => c.IsPaid).FirstOrDefault().ToString();
+            return paid;
         }
         public static void DrawTableWithoutHeaders(XGraphics gfx, int numRows, int numCols, XRect recttt, List<string> data)
         {

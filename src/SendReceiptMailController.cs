@@ -570,108 +570,108 @@ PdfSharp.Drawing.XStringFormats.TopLeft);
         }
         private string GetTransAmmount(string transactionID)
         {
-            var getUserName = db.OnlineDonations.Where(
+            var getAmount = db.OnlineDonations.Where(
                 c => c.TransactionId == transactionID).Select(c => c.Ammount).FirstOrDefault();
-            return getUserName.ToString();
+            return getAmount.ToString();
         }
         private string GetTransEmail(string transactionID)
         {
-            var getUserName = db.OnlineDonations.Where(
+            var getEmail = db.OnlineDonations.Where(
                 c => c.TransactionId == transactionID).Select(c => c.Email).FirstOrDefault();
-            return getUserName;
+            return getEmail;
         }
         private string GetTransCategory(string transactionID)
         {
-            var getUserName = db.OnlineDonations.Where(
+            var getCategory = db.OnlineDonations.Where(
                 c => c.TransactionId == transactionID).Select(c => c.Category).FirstOrDefault();
-            return getUserName;
+            return getCategory;
         }
         private string GetTransDate(string transactionID)
         {
-            var getUserName = db.OnlineDonations.Where(
+            var getDate = db.OnlineDonations.Where(
                 c => c.TransactionId == transactionID).Select(c => c.Dateofpayment.ToString()).FirstOrDefault();
-            return getUserName;
+            return getDate;
         }
         private string GetTransStatus(string transactionID)
         {
-            var getUserName = db.OnlineDonations.Where(
+            var getStatus = db.OnlineDonations.Where(
                 c => c.TransactionId == transactionID).Select(c => c.TransactionStatus).FirstOrDefault();
-            return getUserName;
+            return getStatus;
         }
 
         private string GetTransAadhaar(string transactionID)
         {
-            var getUserName = db.OnlineDonations.Where(
+            var getAadhaar = db.OnlineDonations.Where(
                 c => c.TransactionId == transactionID).Select(c => c.Aadhaar).FirstOrDefault();
-            if (getUserName != "")
+            if (getAadhaar != "")
             {
-                return getUserName;
+                return getAadhaar;
             } 
             else
             {
-                return getUserName = "";
+                return getAadhaar = "";
             }
         }
 
         private string GetTransPan(string transactionID)
         {
-            var getUserName = db.OnlineDonations.Where(
+            var getPan = db.OnlineDonations.Where(
                 c => c.TransactionId == transactionID).Select(c => c.PAN).FirstOrDefault();
-           if (getUserName != "")
+           if (getPan != "")
             {
-                return getUserName;
+                return getPan;
             } else
             {
-                return getUserName="";
+                return getPan="";
             }
         }
 
         private string GetTransCin(string transactionID)
         {
-            var getUserName = db.OnlineDonations.Where(
+            var getCin = db.OnlineDonations.Where(
                 c => c.TransactionId == transactionID).Select(c => c.CIN).FirstOrDefault();
-            if (getUserName != "")
+            if (getCin != "")
             {
-                return getUserName;
+                return getCin;
             }
             else
             {
-                return getUserName = "";
+                return getCin = "";
             }
         }
 
         private string GetTransaddress(string transactionID)
         {
-            var getUserName = db.OnlineDonations.Where(
+            var getAddress = db.OnlineDonations.Where(
                 c => c.TransactionId == transactionID).Select(c => c.Address).FirstOrDefault();
-            if (getUserName != "")
+            if (getAddress != "")
             {
-                return getUserName;
+                return getAddress;
             }
             else
             {
-                return getUserName = "";
+                return getAddress = "";
             }
         }
         private string GetTranspincode(string transactionID)
         {
-            var getUserName = db.OnlineDonations.Where(
+            var getPincode = db.OnlineDonations.Where(
                 c => c.TransactionId == transactionID).Select(c => c.Pincode).FirstOrDefault();
-            if (getUserName != "")
+            if (getPincode != "")
             {
-                return getUserName;
+                return getPincode;
             }
             else
             {
-                return getUserName = "";
+                return getPincode = "";
             }
         }
 
         private string GetTransPaid(string transactionID)
         {
-            var getUserName = db.OnlineDonations.Where(
+            var getPaid = db.OnlineDonations.Where(
                 c => c.TransactionId == transactionID).Select(c => c.IsPaid).FirstOrDefault();
-            return getUserName.ToString();
+            return getPaid.ToString();
         }
 
     }
