@@ -46,8 +46,8 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetDeletenakshatraData([FromUri(Name = "id")] int id)
         {
-            Nakshatra adhaar = db.Nakshatras.Find(id);
-            db.Nakshatras.Remove(adhaar);
+            Nakshatra nakshatra = db.Nakshatras.Find(id);
+            db.Nakshatras.Remove(nakshatra);
             db.SaveChanges();
             return Ok("success");
         }
@@ -84,8 +84,8 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetDeletepakshaData([FromUri(Name = "id")] int id)
         {
-            Paksha adhaar = db.Pakshas.Find(id);
-            db.Pakshas.Remove(adhaar);
+            Paksha paksha = db.Pakshas.Find(id);
+            db.Pakshas.Remove(paksha);
             db.SaveChanges();
             return Ok("success");
         }
@@ -122,8 +122,8 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetDeleteMasaData([FromUri(Name = "id")] int id)
         {
-            Masa adhaar = db.Masas.Find(id);
-            db.Masas.Remove(adhaar);
+            Masa masa = db.Masas.Find(id);
+            db.Masas.Remove(masa);
             db.SaveChanges();
             return Ok("success");
         }
@@ -160,8 +160,8 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetDeleteRashiData([FromUri(Name = "id")] int id)
         {
-            Rashi adhaar = db.Rashis.Find(id);
-            db.Rashis.Remove(adhaar);
+            Rashi rashi = db.Rashis.Find(id);
+            db.Rashis.Remove(rashi);
             db.SaveChanges();
             return Ok("success");
         }
@@ -198,8 +198,8 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetDeleteSevaData([FromUri(Name = "id")] int id)
         {
-            Seva adhaar = db.Sevas.Find(id);
-            db.Sevas.Remove(adhaar);
+            Seva seva = db.Sevas.Find(id);
+            db.Sevas.Remove(seva);
             db.SaveChanges();
             return Ok("success");
         }
@@ -236,8 +236,8 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetDeleteTithiData([FromUri(Name = "id")] int id)
         {
-            Tithi adhaar = db.Tithis.Find(id);
-            db.Tithis.Remove(adhaar);
+            Tithi tithi = db.Tithis.Find(id);
+            db.Tithis.Remove(tithi);
             db.SaveChanges();
             return Ok("success");
         }
@@ -274,8 +274,8 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetDeletePrasadaSentData([FromUri(Name = "id")] int id)
         {
-            PrasadaSent adhaar = db.PrasadaSents.Find(id);
-            db.PrasadaSents.Remove(adhaar);
+            PrasadaSent prasadaSent = db.PrasadaSents.Find(id);
+            db.PrasadaSents.Remove(prasadaSent);
             db.SaveChanges();
             return Ok("success");
         }

@@ -21,27 +21,27 @@ namespace BELVONIA.Api.WebControllers
         //get-month-name-by-id
         public IHttpActionResult GetMonthNameAngular(int id)
         {
-            var caste = db.Months.Where(c => c.ID == id).Select(c => c.MonthName).FirstOrDefault();
-            return Ok(caste);
+            var monthName = db.Months.Where(c => c.ID == id).Select(c => c.MonthName).FirstOrDefault();
+            return Ok(monthName);
         }
 
         //--------------update-member-data--------------| 
         public IHttpActionResult UpdateMonthAngular(Month ctegory)
         {
-            var caste = db.Months.Where(c => c.ID == ctegory.ID).FirstOrDefault();
-            if (caste == null)
+            var month = db.Months.Where(c => c.ID == ctegory.ID).FirstOrDefault();
+            if (month == null)
             {
                 return Ok("failure");
             }
-            DateTime italyTime = DateTime.UtcNow;
+            DateTime utcTime = DateTime.UtcNow;
             TimeZoneInfo targetZone = TimeZoneInfo.FindSystemTimeZoneById("India Standard Time");
-            DateTime indianTime = TimeZoneInfo.ConvertTimeFromUtc(italyTime, targetZone);
+            DateTime indianTime = TimeZoneInfo.ConvertTimeFromUtc(utcTime, targetZone);
 
             string indianTimeString = indianTime.ToString(System.Globalization.CultureInfo.CreateSpecificCulture("en-IN"));
             DateTime indTime = System.DateTime.Parse(indianTimeString, System.Globalization.CultureInfo.CreateSpecificCulture("en-IN"));
-            caste.MonthName = ctegory.MonthName;
-            caste.MonthID = ctegory.MonthID;
-            db.Entry(caste).State = System.Data.Entity.EntityState.Modified;
+            month.MonthName = ctegory.MonthName;
+            month.MonthID = ctegory.MonthID;
+            db.Entry(month).State = System.Data.Entity.EntityState.Modified;
             db.SaveChanges();
             return Ok("success");
         }
@@ -49,31 +49,31 @@ namespace BELVONIA.Api.WebControllers
         //--------------save-member-data--------------|
         public IHttpActionResult PostMonthAngular(Month category)
         {
-            DateTime italyTime = DateTime.UtcNow;
+            DateTime utcTime = DateTime.UtcNow;
             TimeZoneInfo targetZone = TimeZoneInfo.FindSystemTimeZoneById("India Standard Time");
-            DateTime indianTime = TimeZoneInfo.ConvertTimeFromUtc(italyTime, targetZone);
+            DateTime indianTime = TimeZoneInfo.ConvertTimeFromUtc(utcTime, targetZone);
 
             string indianTimeString = indianTime.ToString(System.Globalization.CultureInfo.CreateSpecificCulture("en-IN"));
             DateTime indTime = System.DateTime.Parse(indianTimeString, System.Globalization.CultureInfo.CreateSpecificCulture("en-IN"));
 
 
-            Month caste = new Month();
-            caste.ID = category.ID;
-            caste.MonthName = category.MonthName;
-            caste.MonthID = category.MonthID;
-            db.Months.Add(caste);
+            Month month = new Month();
+            month.ID = category.ID;
+            month.MonthName = category.MonthName;
+            month.MonthID = category.MonthID;
+            db.Months.Add(month);
             db.SaveChanges();
             return Ok("success");
         }
 
         public IHttpActionResult GetMonthDataDelete([FromUri(Name = "id")] int id)
         {
-            Month adhaar = db.Months.Find(id);
-            if (adhaar == null)
+            Month month = db.Months.Find(id);
+            if (month == null)
             {
                 return Ok("failure");
             }
-            db.Months.Remove(adhaar);
+            db.Months.Remove(month);
             db.SaveChanges();
             return Ok("success");
         }
