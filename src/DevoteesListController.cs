@@ -100,12 +100,12 @@ namespace BELVONIA.Api.WebControllers
 
             if (alldevdata != null)
             {
-                var volunteerid = "0";
+                var devoteeemail = "0";
                 int aa = 0;
                 while (aa < alldevdata.Count)
                 {
-                    volunteerid = alldevdata[aa].Email;
-                    if (volunteerid != null && volunteerid != "")
+                    devoteeemail = alldevdata[aa].Email;
+                    if (devoteeemail != null && devoteeemail != "")
                     {
                         if (alldevdata[aa].Email.Contains('@'))
                         {
@@ -455,7 +455,7 @@ namespace BELVONIA.Api.WebControllers
                             #region ***Individual Emailing***.
 
                             int userid = Convert.ToInt32(recepientID);
-                            var volunteerdata = db.Devotees_List.Where(c => c.DevoteesID == userid).FirstOrDefault();
+                            var devoteedata = db.Devotees_List.Where(c => c.DevoteesID == userid).FirstOrDefault();
                             
 
                             var documentdata = await Task.Run(() => db.DevoteesMailDocuments.OrderByDescending(c => c.Id).FirstOrDefault());
@@ -484,13 +484,13 @@ namespace BELVONIA.Api.WebControllers
                                         byteone = ms.ToArray();
 
 
-                                        string emaailID = volunteerdata.Email;
+                                        string emaailID = devoteedata.Email;
                                         if (emaailID != null && emaailID != "")
                                         {
-                                            SendMailToDevotees(mailsubject, mailmessage, volunteerdata.Email, byteone, hpf.FileName);
+                                            SendMailToDevotees(mailsubject, mailmessage, devoteedata.Email, byteone, hpf.FileName);
                                             DevoteesMail add = new DevoteesMail
                                             {
-                                                ToVolunteer = volunteerdata.Email,
+                                                ToVolunteer = devoteedata.Email,
                                                 FromUserID = null,
                                                 MailSubject = mailsubject,
                                                 MailMessage = mailmessage,
@@ -511,13 +511,13 @@ namespace BELVONIA.Api.WebControllers
 
                             #region ***All User Emailing Form***.
 
-                            var volunteeersdata = db.Devotees_List.ToList();
-                            if (volunteeersdata != null)
+                            var devoteesdata = db.Devotees_List.ToList();
+                            if (devoteesdata != null)
                             {
                                 int i = 0;
-                                while (i < volunteeersdata.Count)
+                                while (i < devoteesdata.Count)
                                 {
-                                    string volunteeremail = volunteeersdata[i].Email;
+                                    string devoteeemail = devoteesdata[i].Email;
                                     {
                                         try
                                         {
@@ -536,11 +536,11 @@ namespace BELVONIA.Api.WebControllers
                                                 }
                                             }
 
-                                            if (volunteeremail != null && volunteeremail != "")
+                                            if (devoteeemail != null && devoteeemail != "")
                                             {
-                                                if (volunteeremail.Contains('@'))
+                                                if (devoteeemail.Contains('@'))
                                                 {
-                                                    SendMailToDevotees(mailsubject, mailmessage, volunteeremail, byteone, hpf.FileName);
+                                                    SendMailToDevotees(mailsubject, mailmessage, devoteeemail, byteone, hpf.FileName);
 
                                                     var documentdata = await Task.Run(() => db.DevoteesMailDocuments.OrderByDescending(c => c.Id).FirstOrDefault());
                                                     int? documentscount = 0;
@@ -555,7 +555,7 @@ namespace BELVONIA.Api.WebControllers
 
                                                     DevoteesMail add = new DevoteesMail
                                                     {
-                                                        ToVolunteer = volunteeremail,
+                                                        ToVolunteer = devoteeemail,
                                                         FromUserID = null,
                                                         MailSubject = mailsubject,
                                                         MailMessage = mailmessage,
