@@ -15,12 +15,12 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetDeleteActivityData([FromUri(Name = "id")] int id)
         {
-            var category1 = db.C_Activity.Find(id);
-            if (category1 == null)
+            var activity = db.C_Activity.Find(id);
+            if (activity == null)
             {
                 return Ok("failure");
             }
-            db.C_Activity.Remove(category1);
+            db.C_Activity.Remove(activity);
             db.SaveChanges();
             return Ok("success");
         }
@@ -40,10 +40,10 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult UpdateActivity(C_Activity activity)
         {
-            C_Activity categoryAll = db.C_Activity.Where(c => c.Id == activity.Id).FirstOrDefault();
-            categoryAll.ActivityName = activity.ActivityName;
-            categoryAll.Description = activity.Description;
-            db.Entry(categoryAll).State = System.Data.Entity.EntityState.Modified;
+            C_Activity activityData = db.C_Activity.Where(c => c.Id == activity.Id).FirstOrDefault();
+            activityData.ActivityName = activity.ActivityName;
+            activityData.Description = activity.Description;
+            db.Entry(activityData).State = System.Data.Entity.EntityState.Modified;
             db.SaveChanges();
             return Ok("success");
         }

@@ -44,8 +44,8 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetDeleteBlogData([FromUri(Name = "id")] int id)
         {
-            var category1 = db.DynamicBlogs.Find(id);
-            db.DynamicBlogs.Remove(category1);
+            var blog = db.DynamicBlogs.Find(id);
+            db.DynamicBlogs.Remove(blog);
             db.SaveChanges();
             return Ok("success");
         }

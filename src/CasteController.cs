@@ -34,8 +34,8 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetDeleteCasteData([FromUri(Name = "id")] int id)
         {
-            var category = db.CasteMasters.Find(id);
-            db.CasteMasters.Remove(category);
+            var caste = db.CasteMasters.Find(id);
+            db.CasteMasters.Remove(caste);
             db.SaveChanges();
             return Ok("success");
         }

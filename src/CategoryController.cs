@@ -15,8 +15,8 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetCategoryNameAngular(int id)
         {
-            var a1 = db.DonationCatrgories.Where(c => c.Id == id).Select(c => c.DonationCategoryName).FirstOrDefault();
-            return Ok(a1);
+            var categoryName = db.DonationCatrgories.Where(c => c.Id == id).Select(c => c.DonationCategoryName).FirstOrDefault();
+            return Ok(categoryName);
         }
 
         public IHttpActionResult UpdateCategoryAngular(DonationCatrgory ctegory)

@@ -189,8 +189,8 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetDonationDetails()
         {
-            List<DonationEntry> donorName = db.DonationEntries.ToList();
-            return Ok(donorName);
+            List<DonationEntry> donations = db.DonationEntries.ToList();
+            return Ok(donations);
         }
 
         [HttpPost]

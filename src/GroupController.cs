@@ -29,12 +29,12 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetDeleteGroupData([FromUri(Name = "id")] int id)
         {
-            C_Groupcreation tblcategory = db.C_Groupcreation.Find(id);
-            if (tblcategory == null)
+            C_Groupcreation group = db.C_Groupcreation.Find(id);
+            if (group == null)
             {
                 return Ok("failure");
             }
-            db.C_Groupcreation.Remove(tblcategory);
+            db.C_Groupcreation.Remove(group);
             db.SaveChanges();
 
             return Ok("success");
@@ -310,7 +310,7 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult PostGroup(C_Groupcreation gdata)
         {
-            C_Groupcreation tblcategory = new C_Groupcreation()
+            C_Groupcreation group = new C_Groupcreation()
             {
                 CommitteeID = gdata.CommitteeID,
                 ActivityID = gdata.ActivityID,
@@ -322,7 +322,7 @@ namespace BELVONIA.Api.WebControllers
                 LastUpdated = DateTime.Now
 
             };
-            db.C_Groupcreation.Add(tblcategory);
+            db.C_Groupcreation.Add(group);
             db.SaveChanges();
             return Ok();
         }

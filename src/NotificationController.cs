@@ -114,13 +114,13 @@ namespace BELVONIA.Api.WebControllers
         {
 
             
-            Notification group = db.Notifications.Find(id);
-            if (group == null)
+            Notification notification = db.Notifications.Find(id);
+            if (notification == null)
             {
                 return Ok("failure");
             }
 
-            db.Notifications.Remove(group);
+            db.Notifications.Remove(notification);
             db.SaveChanges();
             return Ok("success");
         }

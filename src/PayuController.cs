@@ -51,9 +51,9 @@ namespace BELVONIA.Api.WebControllers
 
             };
             Upay obj = new Upay();
-            RemotePostvm ty = obj.PayAmount(dr);
+            RemotePostvm remotePostvm = obj.PayAmount(dr);
 
-            return Ok(ty);
+            return Ok(remotePostvm);
 
         }
 

@@ -49,9 +49,9 @@ namespace BELVONIA.Api.WebControllers
                 
             };
             Upay pay = new Upay();
-            var byu = pay.PayAmount(odvm);
+            var remotePostvm = pay.PayAmount(odvm);
 
-            return Ok(byu);
+            return Ok(remotePostvm);
         }
         #endregion
         #region takepaymentstatus

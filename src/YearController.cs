@@ -22,9 +22,9 @@ namespace BELVONIA.Api.WebControllers
 
         public IHttpActionResult GetYearNameAngular(int id)
         {
-            var categoryname = db.YearMasters.Where(c => c.Id == id).Select(c => c.Year).FirstOrDefault();
+            var yearName = db.YearMasters.Where(c => c.Id == id).Select(c => c.Year).FirstOrDefault();
 
-            return Ok(categoryname);
+            return Ok(yearName);
         }
       
         public IHttpActionResult UpdateYearAngular(YearMaster ctegory)
@@ -77,12 +77,12 @@ namespace BELVONIA.Api.WebControllers
         public IHttpActionResult GetYearCategoryData([FromUri(Name = "id")] int id)
         {
 
-            YearMaster category = db.YearMasters.Find(id);
-            if (category == null)
+            YearMaster year = db.YearMasters.Find(id);
+            if (year == null)
             {
                 return Ok("failure");
             }
-            db.YearMasters.Remove(category);
+            db.YearMasters.Remove(year);
             db.SaveChanges();
             return Ok("success");
         }
