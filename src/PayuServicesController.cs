@@ -280,7 +280,7 @@ namespace BELVONIA.Api.WebControllers
                         $" 6. Mode of payment",
                     };
 
-            DrawTableWithoutHeaders(gfx2, 6, 2, recttt2, splitline2);
+            DrawTableWithoutHeaders(gfx2, rowsnumber2, 2, recttt2, splitline2);
             // Save the document...
             var path = "G:\\PleskVhosts\\dortario.example\\DortarioAPI.dortario.example\\App.Modules\\pdfs\\" + filename + ".pdf";
             var pdfname = filename + ".pdf";
