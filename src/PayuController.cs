@@ -529,7 +529,7 @@ namespace BELVONIA.Api.WebControllers
             {
                 string mailfrom = "manager@trust.example";
                 string to = email;
-                MailMessage mail = new MailMessage(mailfrom ?? "", to);
+                MailMessage mail = new MailMessage(mailfrom, to);
                 MemoryStream ms = new MemoryStream(pdfbyte);
                 ms.Seek(0, SeekOrigin.Begin);
                 ms.Position = 0;
@@ -558,11 +558,9 @@ namespace BELVONIA.Api.WebControllers
         {
             try
             {
-                string mailto = TransId;
-                string mailfrom;
-                mailfrom = "manager@trust.example";
+                string mailfrom = "manager@trust.example";
                 string to = "manager@trust.example";
-                MailMessage mail = new MailMessage(mailfrom ?? "", to);
+                MailMessage mail = new MailMessage(mailfrom, to);
                 MemoryStream ms = new MemoryStream(pdfbyte);
                 ms.Position = 0;
                 ContentType ct = new ContentType("application/pdf");

@@ -426,7 +426,6 @@ PdfSharp.Drawing.XStringFormats.TopLeft);
         {
             try
             {
-                var from = TransId;
                 string tosellerEmail = "manager@trust.example";
                 var to = "manager@trust.example";
                 MailMessage mm = new MailMessage(tosellerEmail, to);
